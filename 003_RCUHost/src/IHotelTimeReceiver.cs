@@ -1,0 +1,10 @@
+namespace RCUHost
+{
+    public interface IHotelTimeReceiver
+    {
+        /// <summary>
+        /// Takes only the host, so all data comes from the Host record.
+        /// </summary>
+        void Send(Domain.Host host);
+    }
+}
