@@ -24,7 +24,7 @@ namespace MyIPY
                 Console.WriteLine(aaa);
                 aaa = (string)_TestScript.MyFunction("fff");
                 // Casts throw unless AAA is a Python list and BBB a dict.
-                List a = (List)_TestScript.AAA;
+                PythonList a = (PythonList)_TestScript.AAA;
                 PythonDictionary dd = (PythonDictionary)_TestScript.BBB;
 
                 Console.WriteLine(aaa);

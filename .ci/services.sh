@@ -1,0 +1,23 @@
+#!/usr/bin/env bash
+# Installs what a fresh machine lacks and starts the servers that the programs and the tests use,
+# all on 127.0.0.1: MariaDB in MSSQL mode with the schema of db/ (port 3306), Redis (6379) and
+# mosquitto (1883). Running it again reloads the schema, so each test run starts from the seed rows.
+set -euo pipefail
+cd "$(dirname "$0")/.."
+need=()
+command -v mono >/dev/null || need+=(mono-complete)
+command -v mariadbd >/dev/null || need+=(mariadb-server)
+command -v redis-server >/dev/null || need+=(redis-server)
+command -v mosquitto >/dev/null || need+=(mosquitto)
+if [ ${#need[@]} -gt 0 ]; then
+  apt-get update -qq
+  DEBIAN_FRONTEND=noninteractive apt-get install -y -qq "${need[@]}" >/dev/null
+fi
+if ! mariadb-admin ping >/dev/null 2>&1; then
+  mkdir -p /run/mysqld && chown mysql:mysql /run/mysqld
+  (setsid mariadbd --user=mysql --bind-address=127.0.0.1 --port=3306 --sql-mode=MSSQL >/tmp/mariadb.log 2>&1 &)
+  for _ in $(seq 60); do mariadb-admin ping >/dev/null 2>&1 && break; sleep 1; done
+fi
+if [ -f db/schema.sql ]; then mariadb < db/schema.sql; fi
+redis-cli -h 127.0.0.1 ping >/dev/null 2>&1 || redis-server --bind 127.0.0.1 --port 6379 --save '' --daemonize yes >/dev/null
+pgrep -x mosquitto >/dev/null || mosquitto -d -p 1883
