@@ -9,7 +9,7 @@ namespace CommonEntity
 {
     public class SkyWorth
     {
-        private static readonly string BaseUrl = "http://localhost:9000/";
+        private static readonly string BaseUrl = System.Configuration.ConfigurationManager.AppSettings["SkyWorthUrl"] ?? "http://localhost:9000/";
         private static ILog logger = LogManager.GetLogger(typeof(SkyWorth));
         /// <summary>
         /// Posts room, event and authCode as form parameters to the local service on port 9000.

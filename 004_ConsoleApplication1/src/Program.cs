@@ -199,7 +199,7 @@ namespace ConsoleApplication1
             Console.WriteLine(l += 5L);
             ISchedulerFactory schedf = new Quartz.Impl.StdSchedulerFactory();
 
-            IScheduler sched = schedf.GetScheduler();
+            IScheduler sched = schedf.GetScheduler().Result;
         }
 
         public static void FanHui()
@@ -533,7 +533,7 @@ namespace ConsoleApplication1
 
             DeviceType enumType = DeviceType.Relay;
 
-            var aaa = (DeviceType)Enum.ToObject(typeof(Device), enumType);
+            var aaa = (DeviceType)Enum.ToObject(typeof(DeviceType), enumType);
 
             byte abb = Common.CSRedisCacheHelper.Get_Partition<byte>("NNNNNNNNNNN", 5);
             // -long.MaxValue is long.MinValue + 1, so adding 5 gives -9223372036854775802 with no

@@ -3,6 +3,735 @@ namespace testwebservice.ServiceReference1 {
     [System.CodeDom.Compiler.GeneratedCodeAttribute("System.ServiceModel", "4.0.0.0")]
     [System.ComponentModel.EditorBrowsableAttribute(System.ComponentModel.EditorBrowsableState.Advanced)]
     [System.ServiceModel.MessageContractAttribute(IsWrapped=false)]
+    public class CheckInRequest {
+        
+        [System.ServiceModel.MessageBodyMemberAttribute(Name="CheckIn", Namespace="http://www.dordarel.com/", Order=0)]
+        public testwebservice.ServiceReference1.CheckInRequestBody Body;
+        
+        public CheckInRequest() {
+        }
+        
+        public CheckInRequest(testwebservice.ServiceReference1.CheckInRequestBody Body) {
+            this.Body = Body;
+        }
+    }
+    
+    [System.CodeDom.Compiler.GeneratedCodeAttribute("System.ServiceModel", "4.0.0.0")]
+    [System.Diagnostics.DebuggerStepThroughAttribute()]
+    [System.ComponentModel.EditorBrowsableAttribute(System.ComponentModel.EditorBrowsableState.Advanced)]
+    [System.Runtime.Serialization.DataContractAttribute(Namespace="http://www.dordarel.com/")]
+    public class CheckInRequestBody {
+        
+        [System.Runtime.Serialization.DataMemberAttribute(EmitDefaultValue=false, Order=0)]
+        public string key;
+        
+        [System.Runtime.Serialization.DataMemberAttribute(EmitDefaultValue=false, Order=1)]
+        public string code;
+        
+        [System.Runtime.Serialization.DataMemberAttribute(EmitDefaultValue=false, Order=2)]
+        public string roomNumber;
+        
+        [System.Runtime.Serialization.DataMemberAttribute(Order=3)]
+        public System.DateTime checkInDate;
+        
+        [System.Runtime.Serialization.DataMemberAttribute(EmitDefaultValue=false, Order=4)]
+        public string xmlString;
+        
+        [System.Runtime.Serialization.DataMemberAttribute(EmitDefaultValue=false, Order=5)]
+        public string errorMsg;
+        
+        [System.Runtime.Serialization.DataMemberAttribute(EmitDefaultValue=false, Order=6)]
+        public string phoneNumber;
+        
+        [System.Runtime.Serialization.DataMemberAttribute(EmitDefaultValue=false, Order=7)]
+        public string idNumber;
+        
+        public CheckInRequestBody() {
+        }
+        
+        public CheckInRequestBody(string key, string code, string roomNumber, System.DateTime checkInDate, string xmlString, string errorMsg, string phoneNumber, string idNumber) {
+            this.key = key;
+            this.code = code;
+            this.roomNumber = roomNumber;
+            this.checkInDate = checkInDate;
+            this.xmlString = xmlString;
+            this.errorMsg = errorMsg;
+            this.phoneNumber = phoneNumber;
+            this.idNumber = idNumber;
+        }
+    }
+    
+    [System.CodeDom.Compiler.GeneratedCodeAttribute("System.ServiceModel", "4.0.0.0")]
+    [System.Diagnostics.DebuggerStepThroughAttribute()]
+    [System.ComponentModel.EditorBrowsableAttribute(System.ComponentModel.EditorBrowsableState.Advanced)]
+    [System.Runtime.Serialization.DataContractAttribute(Namespace="http://www.dordarel.com/")]
+    public class CheckInResponseBody {
+        
+        [System.Runtime.Serialization.DataMemberAttribute(Order=0)]
+        public bool CheckInResult;
+        
+        [System.Runtime.Serialization.DataMemberAttribute(EmitDefaultValue=false, Order=1)]
+        public string errorMsg;
+        
+        public CheckInResponseBody() {
+        }
+        
+        public CheckInResponseBody(bool CheckInResult, string errorMsg) {
+            this.CheckInResult = CheckInResult;
+            this.errorMsg = errorMsg;
+        }
+    }
+    
+    [System.Diagnostics.DebuggerStepThroughAttribute()]
+    [System.CodeDom.Compiler.GeneratedCodeAttribute("System.ServiceModel", "4.0.0.0")]
+    [System.ComponentModel.EditorBrowsableAttribute(System.ComponentModel.EditorBrowsableState.Advanced)]
+    [System.ServiceModel.MessageContractAttribute(IsWrapped=false)]
+    public class CheckInResponse {
+        
+        [System.ServiceModel.MessageBodyMemberAttribute(Name="CheckInResponse", Namespace="http://www.dordarel.com/", Order=0)]
+        public testwebservice.ServiceReference1.CheckInResponseBody Body;
+        
+        public CheckInResponse() {
+        }
+        
+        public CheckInResponse(testwebservice.ServiceReference1.CheckInResponseBody Body) {
+            this.Body = Body;
+        }
+    }
+    
+    [System.Diagnostics.DebuggerStepThroughAttribute()]
+    [System.CodeDom.Compiler.GeneratedCodeAttribute("System.ServiceModel", "4.0.0.0")]
+    [System.ComponentModel.EditorBrowsableAttribute(System.ComponentModel.EditorBrowsableState.Advanced)]
+    [System.ServiceModel.MessageContractAttribute(IsWrapped=false)]
+    public class CheckIn2Request {
+        
+        [System.ServiceModel.MessageBodyMemberAttribute(Name="CheckIn2", Namespace="http://www.dordarel.com/", Order=0)]
+        public testwebservice.ServiceReference1.CheckIn2RequestBody Body;
+        
+        public CheckIn2Request() {
+        }
+        
+        public CheckIn2Request(testwebservice.ServiceReference1.CheckIn2RequestBody Body) {
+            this.Body = Body;
+        }
+    }
+    
+    [System.CodeDom.Compiler.GeneratedCodeAttribute("System.ServiceModel", "4.0.0.0")]
+    [System.Diagnostics.DebuggerStepThroughAttribute()]
+    [System.ComponentModel.EditorBrowsableAttribute(System.ComponentModel.EditorBrowsableState.Advanced)]
+    [System.Runtime.Serialization.DataContractAttribute(Namespace="http://www.dordarel.com/")]
+    public class CheckIn2RequestBody {
+        
+        [System.Runtime.Serialization.DataMemberAttribute(EmitDefaultValue=false, Order=0)]
+        public string key;
+        
+        [System.Runtime.Serialization.DataMemberAttribute(EmitDefaultValue=false, Order=1)]
+        public string code;
+        
+        [System.Runtime.Serialization.DataMemberAttribute(EmitDefaultValue=false, Order=2)]
+        public string roomNumber;
+        
+        [System.Runtime.Serialization.DataMemberAttribute(Order=3)]
+        public System.DateTime checkInDate;
+        
+        [System.Runtime.Serialization.DataMemberAttribute(EmitDefaultValue=false, Order=4)]
+        public string xmlString;
+        
+        [System.Runtime.Serialization.DataMemberAttribute(EmitDefaultValue=false, Order=5)]
+        public string errorMsg;
+        
+        [System.Runtime.Serialization.DataMemberAttribute(Order=6)]
+        public long checkInID;
+        
+        [System.Runtime.Serialization.DataMemberAttribute(EmitDefaultValue=false, Order=7)]
+        public string phoneNumber;
+        
+        [System.Runtime.Serialization.DataMemberAttribute(EmitDefaultValue=false, Order=8)]
+        public string idNumber;
+        
+        public CheckIn2RequestBody() {
+        }
+        
+        public CheckIn2RequestBody(string key, string code, string roomNumber, System.DateTime checkInDate, string xmlString, string errorMsg, long checkInID, string phoneNumber, string idNumber) {
+            this.key = key;
+            this.code = code;
+            this.roomNumber = roomNumber;
+            this.checkInDate = checkInDate;
+            this.xmlString = xmlString;
+            this.errorMsg = errorMsg;
+            this.checkInID = checkInID;
+            this.phoneNumber = phoneNumber;
+            this.idNumber = idNumber;
+        }
+    }
+    
+    [System.CodeDom.Compiler.GeneratedCodeAttribute("System.ServiceModel", "4.0.0.0")]
+    [System.Diagnostics.DebuggerStepThroughAttribute()]
+    [System.ComponentModel.EditorBrowsableAttribute(System.ComponentModel.EditorBrowsableState.Advanced)]
+    [System.Runtime.Serialization.DataContractAttribute(Namespace="http://www.dordarel.com/")]
+    public class CheckIn2ResponseBody {
+        
+        [System.Runtime.Serialization.DataMemberAttribute(Order=0)]
+        public bool CheckIn2Result;
+        
+        [System.Runtime.Serialization.DataMemberAttribute(EmitDefaultValue=false, Order=1)]
+        public string errorMsg;
+        
+        [System.Runtime.Serialization.DataMemberAttribute(Order=2)]
+        public long checkInID;
+        
+        public CheckIn2ResponseBody() {
+        }
+        
+        public CheckIn2ResponseBody(bool CheckIn2Result, string errorMsg, long checkInID) {
+            this.CheckIn2Result = CheckIn2Result;
+            this.errorMsg = errorMsg;
+            this.checkInID = checkInID;
+        }
+    }
+    
+    [System.Diagnostics.DebuggerStepThroughAttribute()]
+    [System.CodeDom.Compiler.GeneratedCodeAttribute("System.ServiceModel", "4.0.0.0")]
+    [System.ComponentModel.EditorBrowsableAttribute(System.ComponentModel.EditorBrowsableState.Advanced)]
+    [System.ServiceModel.MessageContractAttribute(IsWrapped=false)]
+    public class CheckIn2Response {
+        
+        [System.ServiceModel.MessageBodyMemberAttribute(Name="CheckIn2Response", Namespace="http://www.dordarel.com/", Order=0)]
+        public testwebservice.ServiceReference1.CheckIn2ResponseBody Body;
+        
+        public CheckIn2Response() {
+        }
+        
+        public CheckIn2Response(testwebservice.ServiceReference1.CheckIn2ResponseBody Body) {
+            this.Body = Body;
+        }
+    }
+    
+    [System.Diagnostics.DebuggerStepThroughAttribute()]
+    [System.CodeDom.Compiler.GeneratedCodeAttribute("System.ServiceModel", "4.0.0.0")]
+    [System.ComponentModel.EditorBrowsableAttribute(System.ComponentModel.EditorBrowsableState.Advanced)]
+    [System.ServiceModel.MessageContractAttribute(IsWrapped=false)]
+    public class UploadPhotoRequest {
+        
+        [System.ServiceModel.MessageBodyMemberAttribute(Name="UploadPhoto", Namespace="http://www.dordarel.com/", Order=0)]
+        public testwebservice.ServiceReference1.UploadPhotoRequestBody Body;
+        
+        public UploadPhotoRequest() {
+        }
+        
+        public UploadPhotoRequest(testwebservice.ServiceReference1.UploadPhotoRequestBody Body) {
+            this.Body = Body;
+        }
+    }
+    
+    [System.CodeDom.Compiler.GeneratedCodeAttribute("System.ServiceModel", "4.0.0.0")]
+    [System.Diagnostics.DebuggerStepThroughAttribute()]
+    [System.ComponentModel.EditorBrowsableAttribute(System.ComponentModel.EditorBrowsableState.Advanced)]
+    [System.Runtime.Serialization.DataContractAttribute(Namespace="http://www.dordarel.com/")]
+    public class UploadPhotoRequestBody {
+        
+        [System.Runtime.Serialization.DataMemberAttribute(EmitDefaultValue=false, Order=0)]
+        public string key;
+        
+        [System.Runtime.Serialization.DataMemberAttribute(EmitDefaultValue=false, Order=1)]
+        public string code;
+        
+        [System.Runtime.Serialization.DataMemberAttribute(Order=2)]
+        public long checkInID;
+        
+        [System.Runtime.Serialization.DataMemberAttribute(Order=3)]
+        public int idType;
+        
+        [System.Runtime.Serialization.DataMemberAttribute(EmitDefaultValue=false, Order=4)]
+        public string idCard;
+        
+        [System.Runtime.Serialization.DataMemberAttribute(EmitDefaultValue=false, Order=5)]
+        public string name;
+        
+        [System.Runtime.Serialization.DataMemberAttribute(Order=6)]
+        public int sex;
+        
+        [System.Runtime.Serialization.DataMemberAttribute(EmitDefaultValue=false, Order=7)]
+        public string birthday;
+        
+        [System.Runtime.Serialization.DataMemberAttribute(EmitDefaultValue=false, Order=8)]
+        public string photoUrl;
+        
+        [System.Runtime.Serialization.DataMemberAttribute(EmitDefaultValue=false, Order=9)]
+        public byte[] photo;
+        
+        [System.Runtime.Serialization.DataMemberAttribute(EmitDefaultValue=false, Order=10)]
+        public string errorMsg;
+        
+        public UploadPhotoRequestBody() {
+        }
+        
+        public UploadPhotoRequestBody(string key, string code, long checkInID, int idType, string idCard, string name, int sex, string birthday, string photoUrl, byte[] photo, string errorMsg) {
+            this.key = key;
+            this.code = code;
+            this.checkInID = checkInID;
+            this.idType = idType;
+            this.idCard = idCard;
+            this.name = name;
+            this.sex = sex;
+            this.birthday = birthday;
+            this.photoUrl = photoUrl;
+            this.photo = photo;
+            this.errorMsg = errorMsg;
+        }
+    }
+    
+    [System.CodeDom.Compiler.GeneratedCodeAttribute("System.ServiceModel", "4.0.0.0")]
+    [System.Diagnostics.DebuggerStepThroughAttribute()]
+    [System.ComponentModel.EditorBrowsableAttribute(System.ComponentModel.EditorBrowsableState.Advanced)]
+    [System.Runtime.Serialization.DataContractAttribute(Namespace="http://www.dordarel.com/")]
+    public class UploadPhotoResponseBody {
+        
+        [System.Runtime.Serialization.DataMemberAttribute(Order=0)]
+        public bool UploadPhotoResult;
+        
+        [System.Runtime.Serialization.DataMemberAttribute(EmitDefaultValue=false, Order=1)]
+        public string errorMsg;
+        
+        public UploadPhotoResponseBody() {
+        }
+        
+        public UploadPhotoResponseBody(bool UploadPhotoResult, string errorMsg) {
+            this.UploadPhotoResult = UploadPhotoResult;
+            this.errorMsg = errorMsg;
+        }
+    }
+    
+    [System.Diagnostics.DebuggerStepThroughAttribute()]
+    [System.CodeDom.Compiler.GeneratedCodeAttribute("System.ServiceModel", "4.0.0.0")]
+    [System.ComponentModel.EditorBrowsableAttribute(System.ComponentModel.EditorBrowsableState.Advanced)]
+    [System.ServiceModel.MessageContractAttribute(IsWrapped=false)]
+    public class UploadPhotoResponse {
+        
+        [System.ServiceModel.MessageBodyMemberAttribute(Name="UploadPhotoResponse", Namespace="http://www.dordarel.com/", Order=0)]
+        public testwebservice.ServiceReference1.UploadPhotoResponseBody Body;
+        
+        public UploadPhotoResponse() {
+        }
+        
+        public UploadPhotoResponse(testwebservice.ServiceReference1.UploadPhotoResponseBody Body) {
+            this.Body = Body;
+        }
+    }
+    
+    [System.Diagnostics.DebuggerStepThroughAttribute()]
+    [System.CodeDom.Compiler.GeneratedCodeAttribute("System.ServiceModel", "4.0.0.0")]
+    [System.ComponentModel.EditorBrowsableAttribute(System.ComponentModel.EditorBrowsableState.Advanced)]
+    [System.ServiceModel.MessageContractAttribute(IsWrapped=false)]
+    public class ChangePhoneNumberRequest {
+        
+        [System.ServiceModel.MessageBodyMemberAttribute(Name="ChangePhoneNumber", Namespace="http://www.dordarel.com/", Order=0)]
+        public testwebservice.ServiceReference1.ChangePhoneNumberRequestBody Body;
+        
+        public ChangePhoneNumberRequest() {
+        }
+        
+        public ChangePhoneNumberRequest(testwebservice.ServiceReference1.ChangePhoneNumberRequestBody Body) {
+            this.Body = Body;
+        }
+    }
+    
+    [System.CodeDom.Compiler.GeneratedCodeAttribute("System.ServiceModel", "4.0.0.0")]
+    [System.Diagnostics.DebuggerStepThroughAttribute()]
+    [System.ComponentModel.EditorBrowsableAttribute(System.ComponentModel.EditorBrowsableState.Advanced)]
+    [System.Runtime.Serialization.DataContractAttribute(Namespace="http://www.dordarel.com/")]
+    public class ChangePhoneNumberRequestBody {
+        
+        [System.Runtime.Serialization.DataMemberAttribute(EmitDefaultValue=false, Order=0)]
+        public string key;
+        
+        [System.Runtime.Serialization.DataMemberAttribute(EmitDefaultValue=false, Order=1)]
+        public string code;
+        
+        [System.Runtime.Serialization.DataMemberAttribute(EmitDefaultValue=false, Order=2)]
+        public string roomNumber;
+        
+        [System.Runtime.Serialization.DataMemberAttribute(EmitDefaultValue=false, Order=3)]
+        public string phoneNumber;
+        
+        [System.Runtime.Serialization.DataMemberAttribute(EmitDefaultValue=false, Order=4)]
+        public string idNumber;
+        
+        [System.Runtime.Serialization.DataMemberAttribute(EmitDefaultValue=false, Order=5)]
+        public string errorMsg;
+        
+        public ChangePhoneNumberRequestBody() {
+        }
+        
+        public ChangePhoneNumberRequestBody(string key, string code, string roomNumber, string phoneNumber, string idNumber, string errorMsg) {
+            this.key = key;
+            this.code = code;
+            this.roomNumber = roomNumber;
+            this.phoneNumber = phoneNumber;
+            this.idNumber = idNumber;
+            this.errorMsg = errorMsg;
+        }
+    }
+    
+    [System.CodeDom.Compiler.GeneratedCodeAttribute("System.ServiceModel", "4.0.0.0")]
+    [System.Diagnostics.DebuggerStepThroughAttribute()]
+    [System.ComponentModel.EditorBrowsableAttribute(System.ComponentModel.EditorBrowsableState.Advanced)]
+    [System.Runtime.Serialization.DataContractAttribute(Namespace="http://www.dordarel.com/")]
+    public class ChangePhoneNumberResponseBody {
+        
+        [System.Runtime.Serialization.DataMemberAttribute(Order=0)]
+        public bool ChangePhoneNumberResult;
+        
+        [System.Runtime.Serialization.DataMemberAttribute(EmitDefaultValue=false, Order=1)]
+        public string errorMsg;
+        
+        public ChangePhoneNumberResponseBody() {
+        }
+        
+        public ChangePhoneNumberResponseBody(bool ChangePhoneNumberResult, string errorMsg) {
+            this.ChangePhoneNumberResult = ChangePhoneNumberResult;
+            this.errorMsg = errorMsg;
+        }
+    }
+    
+    [System.Diagnostics.DebuggerStepThroughAttribute()]
+    [System.CodeDom.Compiler.GeneratedCodeAttribute("System.ServiceModel", "4.0.0.0")]
+    [System.ComponentModel.EditorBrowsableAttribute(System.ComponentModel.EditorBrowsableState.Advanced)]
+    [System.ServiceModel.MessageContractAttribute(IsWrapped=false)]
+    public class ChangePhoneNumberResponse {
+        
+        [System.ServiceModel.MessageBodyMemberAttribute(Name="ChangePhoneNumberResponse", Namespace="http://www.dordarel.com/", Order=0)]
+        public testwebservice.ServiceReference1.ChangePhoneNumberResponseBody Body;
+        
+        public ChangePhoneNumberResponse() {
+        }
+        
+        public ChangePhoneNumberResponse(testwebservice.ServiceReference1.ChangePhoneNumberResponseBody Body) {
+            this.Body = Body;
+        }
+    }
+    
+    [System.Diagnostics.DebuggerStepThroughAttribute()]
+    [System.CodeDom.Compiler.GeneratedCodeAttribute("System.ServiceModel", "4.0.0.0")]
+    [System.ComponentModel.EditorBrowsableAttribute(System.ComponentModel.EditorBrowsableState.Advanced)]
+    [System.ServiceModel.MessageContractAttribute(IsWrapped=false)]
+    public class CheckOutRequest {
+        
+        [System.ServiceModel.MessageBodyMemberAttribute(Name="CheckOut", Namespace="http://www.dordarel.com/", Order=0)]
+        public testwebservice.ServiceReference1.CheckOutRequestBody Body;
+        
+        public CheckOutRequest() {
+        }
+        
+        public CheckOutRequest(testwebservice.ServiceReference1.CheckOutRequestBody Body) {
+            this.Body = Body;
+        }
+    }
+    
+    [System.CodeDom.Compiler.GeneratedCodeAttribute("System.ServiceModel", "4.0.0.0")]
+    [System.Diagnostics.DebuggerStepThroughAttribute()]
+    [System.ComponentModel.EditorBrowsableAttribute(System.ComponentModel.EditorBrowsableState.Advanced)]
+    [System.Runtime.Serialization.DataContractAttribute(Namespace="http://www.dordarel.com/")]
+    public class CheckOutRequestBody {
+        
+        [System.Runtime.Serialization.DataMemberAttribute(EmitDefaultValue=false, Order=0)]
+        public string key;
+        
+        [System.Runtime.Serialization.DataMemberAttribute(EmitDefaultValue=false, Order=1)]
+        public string code;
+        
+        [System.Runtime.Serialization.DataMemberAttribute(EmitDefaultValue=false, Order=2)]
+        public string roomNumber;
+        
+        [System.Runtime.Serialization.DataMemberAttribute(Order=3)]
+        public System.DateTime checkOutDate;
+        
+        [System.Runtime.Serialization.DataMemberAttribute(EmitDefaultValue=false, Order=4)]
+        public string errorMsg;
+        
+        public CheckOutRequestBody() {
+        }
+        
+        public CheckOutRequestBody(string key, string code, string roomNumber, System.DateTime checkOutDate, string errorMsg) {
+            this.key = key;
+            this.code = code;
+            this.roomNumber = roomNumber;
+            this.checkOutDate = checkOutDate;
+            this.errorMsg = errorMsg;
+        }
+    }
+    
+    [System.CodeDom.Compiler.GeneratedCodeAttribute("System.ServiceModel", "4.0.0.0")]
+    [System.Diagnostics.DebuggerStepThroughAttribute()]
+    [System.ComponentModel.EditorBrowsableAttribute(System.ComponentModel.EditorBrowsableState.Advanced)]
+    [System.Runtime.Serialization.DataContractAttribute(Namespace="http://www.dordarel.com/")]
+    public class CheckOutResponseBody {
+        
+        [System.Runtime.Serialization.DataMemberAttribute(Order=0)]
+        public bool CheckOutResult;
+        
+        [System.Runtime.Serialization.DataMemberAttribute(EmitDefaultValue=false, Order=1)]
+        public string errorMsg;
+        
+        public CheckOutResponseBody() {
+        }
+        
+        public CheckOutResponseBody(bool CheckOutResult, string errorMsg) {
+            this.CheckOutResult = CheckOutResult;
+            this.errorMsg = errorMsg;
+        }
+    }
+    
+    [System.Diagnostics.DebuggerStepThroughAttribute()]
+    [System.CodeDom.Compiler.GeneratedCodeAttribute("System.ServiceModel", "4.0.0.0")]
+    [System.ComponentModel.EditorBrowsableAttribute(System.ComponentModel.EditorBrowsableState.Advanced)]
+    [System.ServiceModel.MessageContractAttribute(IsWrapped=false)]
+    public class CheckOutResponse {
+        
+        [System.ServiceModel.MessageBodyMemberAttribute(Name="CheckOutResponse", Namespace="http://www.dordarel.com/", Order=0)]
+        public testwebservice.ServiceReference1.CheckOutResponseBody Body;
+        
+        public CheckOutResponse() {
+        }
+        
+        public CheckOutResponse(testwebservice.ServiceReference1.CheckOutResponseBody Body) {
+            this.Body = Body;
+        }
+    }
+    
+    [System.Diagnostics.DebuggerStepThroughAttribute()]
+    [System.CodeDom.Compiler.GeneratedCodeAttribute("System.ServiceModel", "4.0.0.0")]
+    [System.ComponentModel.EditorBrowsableAttribute(System.ComponentModel.EditorBrowsableState.Advanced)]
+    [System.ServiceModel.MessageContractAttribute(IsWrapped=false)]
+    public class RentRoomRequest {
+        
+        [System.ServiceModel.MessageBodyMemberAttribute(Name="RentRoom", Namespace="http://www.dordarel.com/", Order=0)]
+        public testwebservice.ServiceReference1.RentRoomRequestBody Body;
+        
+        public RentRoomRequest() {
+        }
+        
+        public RentRoomRequest(testwebservice.ServiceReference1.RentRoomRequestBody Body) {
+            this.Body = Body;
+        }
+    }
+    
+    [System.CodeDom.Compiler.GeneratedCodeAttribute("System.ServiceModel", "4.0.0.0")]
+    [System.Diagnostics.DebuggerStepThroughAttribute()]
+    [System.ComponentModel.EditorBrowsableAttribute(System.ComponentModel.EditorBrowsableState.Advanced)]
+    [System.Runtime.Serialization.DataContractAttribute(Namespace="http://www.dordarel.com/")]
+    public class RentRoomRequestBody {
+        
+        [System.Runtime.Serialization.DataMemberAttribute(EmitDefaultValue=false, Order=0)]
+        public string key;
+        
+        [System.Runtime.Serialization.DataMemberAttribute(EmitDefaultValue=false, Order=1)]
+        public string code;
+        
+        [System.Runtime.Serialization.DataMemberAttribute(EmitDefaultValue=false, Order=2)]
+        public string roomNumber;
+        
+        [System.Runtime.Serialization.DataMemberAttribute(Order=3)]
+        public System.DateTime rentDate;
+        
+        [System.Runtime.Serialization.DataMemberAttribute(EmitDefaultValue=false, Order=4)]
+        public string errorMsg;
+        
+        public RentRoomRequestBody() {
+        }
+        
+        public RentRoomRequestBody(string key, string code, string roomNumber, System.DateTime rentDate, string errorMsg) {
+            this.key = key;
+            this.code = code;
+            this.roomNumber = roomNumber;
+            this.rentDate = rentDate;
+            this.errorMsg = errorMsg;
+        }
+    }
+    
+    [System.CodeDom.Compiler.GeneratedCodeAttribute("System.ServiceModel", "4.0.0.0")]
+    [System.Diagnostics.DebuggerStepThroughAttribute()]
+    [System.ComponentModel.EditorBrowsableAttribute(System.ComponentModel.EditorBrowsableState.Advanced)]
+    [System.Runtime.Serialization.DataContractAttribute(Namespace="http://www.dordarel.com/")]
+    public class RentRoomResponseBody {
+        
+        [System.Runtime.Serialization.DataMemberAttribute(Order=0)]
+        public bool RentRoomResult;
+        
+        [System.Runtime.Serialization.DataMemberAttribute(EmitDefaultValue=false, Order=1)]
+        public string errorMsg;
+        
+        public RentRoomResponseBody() {
+        }
+        
+        public RentRoomResponseBody(bool RentRoomResult, string errorMsg) {
+            this.RentRoomResult = RentRoomResult;
+            this.errorMsg = errorMsg;
+        }
+    }
+    
+    [System.Diagnostics.DebuggerStepThroughAttribute()]
+    [System.CodeDom.Compiler.GeneratedCodeAttribute("System.ServiceModel", "4.0.0.0")]
+    [System.ComponentModel.EditorBrowsableAttribute(System.ComponentModel.EditorBrowsableState.Advanced)]
+    [System.ServiceModel.MessageContractAttribute(IsWrapped=false)]
+    public class RentRoomResponse {
+        
+        [System.ServiceModel.MessageBodyMemberAttribute(Name="RentRoomResponse", Namespace="http://www.dordarel.com/", Order=0)]
+        public testwebservice.ServiceReference1.RentRoomResponseBody Body;
+        
+        public RentRoomResponse() {
+        }
+        
+        public RentRoomResponse(testwebservice.ServiceReference1.RentRoomResponseBody Body) {
+            this.Body = Body;
+        }
+    }
+    
+    [System.Diagnostics.DebuggerStepThroughAttribute()]
+    [System.CodeDom.Compiler.GeneratedCodeAttribute("System.ServiceModel", "4.0.0.0")]
+    [System.ComponentModel.EditorBrowsableAttribute(System.ComponentModel.EditorBrowsableState.Advanced)]
+    [System.ServiceModel.MessageContractAttribute(IsWrapped=false)]
+    public class PushBaoJing_IsEnableRequest {
+        
+        [System.ServiceModel.MessageBodyMemberAttribute(Name="PushBaoJing_IsEnable", Namespace="http://www.dordarel.com/", Order=0)]
+        public testwebservice.ServiceReference1.PushBaoJing_IsEnableRequestBody Body;
+        
+        public PushBaoJing_IsEnableRequest() {
+        }
+        
+        public PushBaoJing_IsEnableRequest(testwebservice.ServiceReference1.PushBaoJing_IsEnableRequestBody Body) {
+            this.Body = Body;
+        }
+    }
+    
+    [System.CodeDom.Compiler.GeneratedCodeAttribute("System.ServiceModel", "4.0.0.0")]
+    [System.Diagnostics.DebuggerStepThroughAttribute()]
+    [System.ComponentModel.EditorBrowsableAttribute(System.ComponentModel.EditorBrowsableState.Advanced)]
+    [System.Runtime.Serialization.DataContractAttribute(Namespace="http://www.dordarel.com/")]
+    public class PushBaoJing_IsEnableRequestBody {
+        
+        [System.Runtime.Serialization.DataMemberAttribute(EmitDefaultValue=false, Order=0)]
+        public string key;
+        
+        [System.Runtime.Serialization.DataMemberAttribute(EmitDefaultValue=false, Order=1)]
+        public string code;
+        
+        [System.Runtime.Serialization.DataMemberAttribute(Order=2)]
+        public bool isable;
+        
+        public PushBaoJing_IsEnableRequestBody() {
+        }
+        
+        public PushBaoJing_IsEnableRequestBody(string key, string code, bool isable) {
+            this.key = key;
+            this.code = code;
+            this.isable = isable;
+        }
+    }
+    
+    [System.CodeDom.Compiler.GeneratedCodeAttribute("System.ServiceModel", "4.0.0.0")]
+    [System.Diagnostics.DebuggerStepThroughAttribute()]
+    [System.ComponentModel.EditorBrowsableAttribute(System.ComponentModel.EditorBrowsableState.Advanced)]
+    [System.Runtime.Serialization.DataContractAttribute(Namespace="http://www.dordarel.com/")]
+    public class PushBaoJing_IsEnableResponseBody {
+        
+        public PushBaoJing_IsEnableResponseBody() {
+        }
+    }
+    
+    [System.Diagnostics.DebuggerStepThroughAttribute()]
+    [System.CodeDom.Compiler.GeneratedCodeAttribute("System.ServiceModel", "4.0.0.0")]
+    [System.ComponentModel.EditorBrowsableAttribute(System.ComponentModel.EditorBrowsableState.Advanced)]
+    [System.ServiceModel.MessageContractAttribute(IsWrapped=false)]
+    public class PushBaoJing_IsEnableResponse {
+        
+        [System.ServiceModel.MessageBodyMemberAttribute(Name="PushBaoJing_IsEnableResponse", Namespace="http://www.dordarel.com/", Order=0)]
+        public testwebservice.ServiceReference1.PushBaoJing_IsEnableResponseBody Body;
+        
+        public PushBaoJing_IsEnableResponse() {
+        }
+        
+        public PushBaoJing_IsEnableResponse(testwebservice.ServiceReference1.PushBaoJing_IsEnableResponseBody Body) {
+            this.Body = Body;
+        }
+    }
+    
+    [System.Diagnostics.DebuggerStepThroughAttribute()]
+    [System.CodeDom.Compiler.GeneratedCodeAttribute("System.ServiceModel", "4.0.0.0")]
+    [System.ComponentModel.EditorBrowsableAttribute(System.ComponentModel.EditorBrowsableState.Advanced)]
+    [System.ServiceModel.MessageContractAttribute(IsWrapped=false)]
+    public class GetPushBaoJing_IsEnableRequest {
+        
+        [System.ServiceModel.MessageBodyMemberAttribute(Name="GetPushBaoJing_IsEnable", Namespace="http://www.dordarel.com/", Order=0)]
+        public testwebservice.ServiceReference1.GetPushBaoJing_IsEnableRequestBody Body;
+        
+        public GetPushBaoJing_IsEnableRequest() {
+        }
+        
+        public GetPushBaoJing_IsEnableRequest(testwebservice.ServiceReference1.GetPushBaoJing_IsEnableRequestBody Body) {
+            this.Body = Body;
+        }
+    }
+    
+    [System.CodeDom.Compiler.GeneratedCodeAttribute("System.ServiceModel", "4.0.0.0")]
+    [System.Diagnostics.DebuggerStepThroughAttribute()]
+    [System.ComponentModel.EditorBrowsableAttribute(System.ComponentModel.EditorBrowsableState.Advanced)]
+    [System.Runtime.Serialization.DataContractAttribute(Namespace="http://www.dordarel.com/")]
+    public class GetPushBaoJing_IsEnableRequestBody {
+        
+        [System.Runtime.Serialization.DataMemberAttribute(EmitDefaultValue=false, Order=0)]
+        public string key;
+        
+        [System.Runtime.Serialization.DataMemberAttribute(EmitDefaultValue=false, Order=1)]
+        public string code;
+        
+        public GetPushBaoJing_IsEnableRequestBody() {
+        }
+        
+        public GetPushBaoJing_IsEnableRequestBody(string key, string code) {
+            this.key = key;
+            this.code = code;
+        }
+    }
+    
+    [System.CodeDom.Compiler.GeneratedCodeAttribute("System.ServiceModel", "4.0.0.0")]
+    [System.Diagnostics.DebuggerStepThroughAttribute()]
+    [System.ComponentModel.EditorBrowsableAttribute(System.ComponentModel.EditorBrowsableState.Advanced)]
+    [System.Runtime.Serialization.DataContractAttribute(Namespace="http://www.dordarel.com/")]
+    public class GetPushBaoJing_IsEnableResponseBody {
+        
+        [System.Runtime.Serialization.DataMemberAttribute(Order=0)]
+        public int GetPushBaoJing_IsEnableResult;
+        
+        public GetPushBaoJing_IsEnableResponseBody() {
+        }
+        
+        public GetPushBaoJing_IsEnableResponseBody(int GetPushBaoJing_IsEnableResult) {
+            this.GetPushBaoJing_IsEnableResult = GetPushBaoJing_IsEnableResult;
+        }
+    }
+    
+    [System.Diagnostics.DebuggerStepThroughAttribute()]
+    [System.CodeDom.Compiler.GeneratedCodeAttribute("System.ServiceModel", "4.0.0.0")]
+    [System.ComponentModel.EditorBrowsableAttribute(System.ComponentModel.EditorBrowsableState.Advanced)]
+    [System.ServiceModel.MessageContractAttribute(IsWrapped=false)]
+    public class GetPushBaoJing_IsEnableResponse {
+        
+        [System.ServiceModel.MessageBodyMemberAttribute(Name="GetPushBaoJing_IsEnableResponse", Namespace="http://www.dordarel.com/", Order=0)]
+        public testwebservice.ServiceReference1.GetPushBaoJing_IsEnableResponseBody Body;
+        
+        public GetPushBaoJing_IsEnableResponse() {
+        }
+        
+        public GetPushBaoJing_IsEnableResponse(testwebservice.ServiceReference1.GetPushBaoJing_IsEnableResponseBody Body) {
+            this.Body = Body;
+        }
+    }
+    
+    [System.Diagnostics.DebuggerStepThroughAttribute()]
+    [System.CodeDom.Compiler.GeneratedCodeAttribute("System.ServiceModel", "4.0.0.0")]
+    [System.ComponentModel.EditorBrowsableAttribute(System.ComponentModel.EditorBrowsableState.Advanced)]
+    [System.ServiceModel.MessageContractAttribute(IsWrapped=false)]
     public class AddHotelInfoRequest {
         
         [System.ServiceModel.MessageBodyMemberAttribute(Name="AddHotelInfo", Namespace="http://www.dordarel.com/", Order=0)]

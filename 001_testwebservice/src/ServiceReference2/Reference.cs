@@ -5,7 +5,7 @@ namespace testwebservice.ServiceReference2 {
     [System.CodeDom.Compiler.GeneratedCodeAttribute("System.ServiceModel", "4.0.0.0")]
     [System.ComponentModel.EditorBrowsableAttribute(System.ComponentModel.EditorBrowsableState.Advanced)]
     [System.ServiceModel.MessageContractAttribute(WrapperName="UploadPhoto", WrapperNamespace="http://www.dordarel.com/", IsWrapped=true)]
-    public class UploadPhotoRequest {
+    public partial class UploadPhotoRequest {
         
         [System.ServiceModel.MessageBodyMemberAttribute(Namespace="http://www.dordarel.com/", Order=0)]
         public int idType;
@@ -43,7 +43,7 @@ namespace testwebservice.ServiceReference2 {
     [System.CodeDom.Compiler.GeneratedCodeAttribute("System.ServiceModel", "4.0.0.0")]
     [System.ComponentModel.EditorBrowsableAttribute(System.ComponentModel.EditorBrowsableState.Advanced)]
     [System.ServiceModel.MessageContractAttribute(WrapperName="UploadPhotoResponse", WrapperNamespace="http://www.dordarel.com/", IsWrapped=true)]
-    public class UploadPhotoResponse {
+    public partial class UploadPhotoResponse {
         
         [System.ServiceModel.MessageBodyMemberAttribute(Namespace="http://www.dordarel.com/", Order=0)]
         public bool UploadPhotoResult;
@@ -60,7 +60,7 @@ namespace testwebservice.ServiceReference2 {
     [System.CodeDom.Compiler.GeneratedCodeAttribute("System.ServiceModel", "4.0.0.0")]
     [System.ComponentModel.EditorBrowsableAttribute(System.ComponentModel.EditorBrowsableState.Advanced)]
     [System.ServiceModel.MessageContractAttribute(WrapperName="FaceMatch", WrapperNamespace="http://www.dordarel.com/", IsWrapped=true)]
-    public class FaceMatchRequest {
+    public partial class FaceMatchRequest {
         
         [System.ServiceModel.MessageBodyMemberAttribute(Namespace="http://www.dordarel.com/", Order=0)]
         [System.Xml.Serialization.XmlElementAttribute(DataType="base64Binary")]
@@ -99,7 +99,7 @@ namespace testwebservice.ServiceReference2 {
     [System.CodeDom.Compiler.GeneratedCodeAttribute("System.ServiceModel", "4.0.0.0")]
     [System.ComponentModel.EditorBrowsableAttribute(System.ComponentModel.EditorBrowsableState.Advanced)]
     [System.ServiceModel.MessageContractAttribute(WrapperName="FaceMatchResponse", WrapperNamespace="http://www.dordarel.com/", IsWrapped=true)]
-    public class FaceMatchResponse {
+    public partial class FaceMatchResponse {
         
         [System.ServiceModel.MessageBodyMemberAttribute(Namespace="http://www.dordarel.com/", Order=0)]
         public bool FaceMatchResult;
@@ -200,7 +200,7 @@ namespace testwebservice.ServiceReference2 {
     
     [System.Diagnostics.DebuggerStepThroughAttribute()]
     [System.CodeDom.Compiler.GeneratedCodeAttribute("System.ServiceModel", "4.0.0.0")]
-    public class syncstatusSoapClient : System.ServiceModel.ClientBase<testwebservice.ServiceReference2.syncstatusSoap>, testwebservice.ServiceReference2.syncstatusSoap {
+    public partial class syncstatusSoapClient : System.ServiceModel.ClientBase<testwebservice.ServiceReference2.syncstatusSoap>, testwebservice.ServiceReference2.syncstatusSoap {
         
         public syncstatusSoapClient() {
         }

@@ -141,7 +141,8 @@ namespace RCUHost.Implement
                 const uint IOC_IN = 0x80000000;
                 const uint IOC_VENDOR = 0x18000000;
                 const uint SIO_UDP_CONNRESET = IOC_IN | IOC_VENDOR | 12;
-                udpClient.Client.IOControl(unchecked((int)SIO_UDP_CONNRESET), new byte[] { Convert.ToByte(false) }, null);
+                if (Environment.OSVersion.Platform == PlatformID.Win32NT)
+                    udpClient.Client.IOControl(unchecked((int)SIO_UDP_CONNRESET), new byte[] { Convert.ToByte(false) }, null);
                 udpClient.BeginReceive(new AsyncCallback(ReceiveCallback), new UdpState(udpClient));
                 logger.Error("Host Server启动成功，端口：3339");
                 //初始化csredi的key与group

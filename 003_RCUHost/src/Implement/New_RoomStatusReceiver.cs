@@ -14,6 +14,7 @@ using Dao;
 using log4net;
 using Newtonsoft.Json;
 using RCUHost.Protocols;
+using RestSharp;
 
 using RCUHost.RCUHostCommon;
 

@@ -84,6 +84,27 @@ namespace RCUHost.Protocols
 
         TFTPLog = 0xDA,
         TFTPLog_Setting = 0xD9,
+
+        // Values the code does not give, chosen once (DESIGN.md). HostServer answers RoomStatusUpdate
+        // and Upgrade as "0E 01", and looks up the receivers of AskRoomStatus, RoomStatusChanged and
+        // HostAuthorization (whose command the server never sends) under AskRoomStatusUpdate,
+        // UpgradeReport and BTBPatrol. The rest are free numbers.
+        Upgrade = 0X01,
+        HeartBeat = 0X02,
+        UpgradeReport = 0X0C,
+        RoomStatusUpdate = 0X0E,
+        BTBPatrol = 0X22,
+        AskRoomStatusUpdate = 0X32,
+        ThreeF = 0X3F,
+        ProtectReport = 0X40,
+        TakeCardReport = 0X41,
+        TouChuanDataReport = 0X42,
+        QingQiuHuiFu = 0X43,
+        BaoJingPower = 0X44,
+        MenKa = 0X45,
+        RegisterResetReport = 0X46,
+        GaoJing_NoUser = 0X47,
+        SendRoomState = 0X48,
     }
 
     [StructLayout(LayoutKind.Sequential, Pack = 1)]

@@ -23,22 +23,22 @@ namespace RCUHost.TimingHelper
         /// <summary>
         /// HostRepository对象
         /// </summary>
-        private static IHostRepository HostRepository { get => _HostRepository; set => _HostRepository = value; }
+        public static IHostRepository HostRepository { get => _HostRepository; set => _HostRepository = value; }
         private static IHostTimingControlRepository _HostTimingControlRepository;
         /// <summary>
         /// HostTimingControlRepository对象
         /// </summary>
-        private static IHostTimingControlRepository HostTimingControlRepository { get => _HostTimingControlRepository; set => _HostTimingControlRepository = value; }
+        public static IHostTimingControlRepository HostTimingControlRepository { get => _HostTimingControlRepository; set => _HostTimingControlRepository = value; }
         private static IRoomTypeSceneModalRepository _RoomTypeSceneModalRepository;
         /// <summary>
         /// RoomTypeSceneModalRepository对象
         /// </summary>
-        private static IRoomTypeSceneModalRepository RoomTypeSceneModalRepository { get => _RoomTypeSceneModalRepository; set => _RoomTypeSceneModalRepository = value; }
+        public static IRoomTypeSceneModalRepository RoomTypeSceneModalRepository { get => _RoomTypeSceneModalRepository; set => _RoomTypeSceneModalRepository = value; }
         private static IRoomTypeSceneRepository _RoomTypeSceneRepository;
         /// <summary>
         /// RoomTypeSceneRepository对象
         /// </summary>
-        private static IRoomTypeSceneRepository RoomTypeSceneRepository { get => _RoomTypeSceneRepository; set => _RoomTypeSceneRepository = value; }
+        public static IRoomTypeSceneRepository RoomTypeSceneRepository { get => _RoomTypeSceneRepository; set => _RoomTypeSceneRepository = value; }
         #endregion
         /// <summary>
         /// 主机定时控制

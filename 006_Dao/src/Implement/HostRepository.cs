@@ -7,6 +7,7 @@ using System.Data;
 using System.Linq;
 using System.Linq.Dynamic;
 using System.Text.RegularExpressions;
+using Group = Domain.Group;
 
 namespace Dao.Implement
 {
@@ -174,7 +175,7 @@ namespace Dao.Implement
             // The output parameter is read only after Fill, because ADO.NET fills output
             // parameters once the result set has been consumed. A missing, null or DBNull value
             // counts as 0.
-            p = cmd.Parameters["@total"] as IDbDataParameter;
+            p = cmd.Parameters["@total"];
             total = p == null || p.Value == null || p.Value == DBNull.Value ? 0 : Convert.ToInt64(p.Value);
 
             return set.Tables[0];

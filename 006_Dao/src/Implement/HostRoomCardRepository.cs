@@ -149,7 +149,7 @@ namespace Dao.Implement
             table.Fill(dataSet);
             // Output values are set only once the result set is read, which Fill does, so this
             // must follow it.
-            parameter = cmd.Parameters["@total"] as IDbDataParameter;
+            parameter = cmd.Parameters["@total"];
             // Total falls back to 0 when the procedure leaves @total unset or null.
             total = parameter != null && parameter.Value != null && parameter.Value != DBNull.Value ? Convert.ToInt64(parameter.Value) : 0;
             // Throws if the procedure returns no result set.

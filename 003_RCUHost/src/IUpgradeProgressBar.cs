@@ -1,0 +1,6 @@
+namespace RCUHost
+{
+    public interface IUpgradeProgressBar
+    {
+    }
+}

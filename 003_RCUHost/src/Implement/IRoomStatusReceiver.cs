@@ -1,0 +1,6 @@
+namespace RCUHost.Implement
+{
+    public interface IRoomStatusReceiver
+    {
+    }
+}

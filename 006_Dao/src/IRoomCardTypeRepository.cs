@@ -1,0 +1,9 @@
+using Domain;
+
+namespace Dao
+{
+    public interface IRoomCardTypeRepository : IRepository<RoomCardType>
+    {
+        RoomCardType Get(string name);
+    }
+}

@@ -1,0 +1,9 @@
+using Domain;
+
+namespace Dao
+{
+    public interface IRoomNoBodyHowToLogRepository : IRepository<RoomNobodyHowToLog>
+    {
+        int Add(RoomNobodyHowToLog test);
+    }
+}

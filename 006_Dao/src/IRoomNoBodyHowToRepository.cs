@@ -1,0 +1,11 @@
+using Domain;
+
+namespace Dao
+{
+    public interface IRoomNoBodyHowToRepository : IRepository<RoomNobodyHowTo>
+    {
+        int Add(RoomNobodyHowTo test);
+
+        new int Update(RoomNobodyHowTo rh);
+    }
+}

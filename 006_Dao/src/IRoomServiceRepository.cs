@@ -1,0 +1,9 @@
+using Domain;
+
+namespace Dao
+{
+    public interface IRoomServiceRepository : IRepository<RoomService>
+    {
+        RoomService Get(int hostID, string code);
+    }
+}

@@ -1,0 +1,8 @@
+using Domain;
+
+namespace Dao
+{
+    public interface ISysActiveUserRepository : IRepository<SysActiveUser>
+    {
+    }
+}

@@ -1,0 +1,8 @@
+using Domain;
+
+namespace Dao.Implement
+{
+    public class LieECORepository : RepositoryBase<LieECO>, ILieECORepository
+    {
+    }
+}

@@ -1,0 +1,11 @@
+namespace Domain
+{
+    public enum AirProperty
+    {
+        CompensatoryTemp,
+        IsLock,
+        SeasonSetting,
+        SleepSetting,
+        TimeSetting
+    }
+}

@@ -1,0 +1,7 @@
+namespace Domain
+{
+    public class ECO_Setting
+    {
+        public virtual int ID { get; set; }
+    }
+}

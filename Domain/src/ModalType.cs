@@ -1,0 +1,7 @@
+namespace Domain
+{
+    public class ModalType
+    {
+        public virtual int ID { get; set; }
+    }
+}

@@ -1,0 +1,7 @@
+namespace Domain
+{
+    public class Model
+    {
+        public virtual int ID { get; set; }
+    }
+}

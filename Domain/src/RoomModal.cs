@@ -1,0 +1,7 @@
+namespace Domain
+{
+    public class RoomModal
+    {
+        public virtual int ID { get; set; }
+    }
+}

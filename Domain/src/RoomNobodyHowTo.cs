@@ -1,0 +1,7 @@
+namespace Domain
+{
+    public class RoomNobodyHowTo
+    {
+        public virtual int ID { get; set; }
+    }
+}

@@ -1,0 +1,7 @@
+namespace Domain
+{
+    public class RoomNobodyHowToLog
+    {
+        public virtual int ID { get; set; }
+    }
+}

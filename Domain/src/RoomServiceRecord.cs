@@ -1,0 +1,14 @@
+using System;
+
+namespace Domain
+{
+    public class RoomServiceRecord
+    {
+        public virtual int ID { get; set; }
+        public virtual bool Status { get; set; }
+        public virtual DateTime EndTime { get; set; }
+        public virtual int HostID { get; set; }
+        public virtual string Code { get; set; }
+        public virtual DateTime StartTime { get; set; }
+    }
+}

@@ -1,0 +1,8 @@
+namespace Domain
+{
+    public class RoomStatus
+    {
+        public virtual int ID { get; set; }
+        public virtual string Name { get; set; }
+    }
+}

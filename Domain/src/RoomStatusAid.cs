@@ -1,0 +1,7 @@
+namespace Domain
+{
+    public class RoomStatusAid
+    {
+        public virtual int ID { get; set; }
+    }
+}

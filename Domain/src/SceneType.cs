@@ -1,0 +1,8 @@
+namespace Domain
+{
+    public enum SceneType
+    {
+        点控,
+        组控
+    }
+}

@@ -1,0 +1,7 @@
+namespace Domain
+{
+    public class SysActiveUser
+    {
+        public virtual int ID { get; set; }
+    }
+}

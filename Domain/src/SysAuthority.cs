@@ -1,0 +1,7 @@
+namespace Domain
+{
+    public class SysAuthority
+    {
+        public virtual int ID { get; set; }
+    }
+}

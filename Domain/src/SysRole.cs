@@ -1,0 +1,7 @@
+namespace Domain
+{
+    public class SysRole
+    {
+        public virtual int ID { get; set; }
+    }
+}

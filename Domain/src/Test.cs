@@ -1,0 +1,7 @@
+namespace Domain
+{
+    public class Test
+    {
+        public virtual int ID { get; set; }
+    }
+}

@@ -1,0 +1,7 @@
+namespace Domain
+{
+    public class WXMenus
+    {
+        public virtual int ID { get; set; }
+    }
+}

@@ -1,0 +1,7 @@
+namespace Domain
+{
+    public class dev_MonitorLog
+    {
+        public virtual int ID { get; set; }
+    }
+}

@@ -1,0 +1,27 @@
+using System;
+
+namespace uPLibrary.Networking.M2Mqtt.Messages
+{
+    public abstract class MqttMsgBase
+    {
+        public const byte QOS_LEVEL_EXACTLY_ONCE = 0x02;
+    }
+
+    public class MqttMsgPublishEventArgs : EventArgs
+    {
+        public MqttMsgPublishEventArgs(string topic, byte[] message)
+        {
+            Topic = topic;
+            Message = message;
+        }
+
+        public string Topic { get; private set; }
+
+        public byte[] Message { get; private set; }
+    }
+}
+
+// Namespaces that 003_RCUHost imports without using anything from them.
+namespace M2Mqtt { internal static class Anchor { } }
+namespace M2Mqtt.Messages { internal static class Anchor { } }
+namespace M2Mqtt.Exceptions { internal static class Anchor { } }
