@@ -1,6 +1,7 @@
 #!/usr/bin/env bash
 # Installs what a fresh machine lacks and starts the servers that the programs and the tests use,
-# all on 127.0.0.1: MariaDB in MSSQL mode with the schema of db/ (port 3306), Redis (6379) and
+# all on 127.0.0.1: MariaDB in MSSQL mode, with table names case-insensitive as on SQL Server and the
+# schema of db/ (port 3306), Redis (6379) and
 # mosquitto (1883). Running it again reloads the schema, so each test run starts from the seed rows.
 set -euo pipefail
 cd "$(dirname "$0")/.."
@@ -15,7 +16,7 @@ if [ ${#need[@]} -gt 0 ]; then
 fi
 if ! mariadb-admin ping >/dev/null 2>&1; then
   mkdir -p /run/mysqld && chown mysql:mysql /run/mysqld
-  (setsid mariadbd --user=mysql --bind-address=127.0.0.1 --port=3306 --sql-mode=MSSQL >/tmp/mariadb.log 2>&1 &)
+  (setsid mariadbd --user=mysql --bind-address=127.0.0.1 --port=3306 --sql-mode=MSSQL --lower-case-table-names=1 >/tmp/mariadb.log 2>&1 &)
   for _ in $(seq 60); do mariadb-admin ping >/dev/null 2>&1 && break; sleep 1; done
 fi
 if [ -f db/schema.sql ]; then mariadb < db/schema.sql; fi

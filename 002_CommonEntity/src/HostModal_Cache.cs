@@ -93,13 +93,4 @@ namespace CommonEntity
         public string EndPoint { get; set; }
         public DateTime CurrentTime { get; set; }
     }
-
-    /// <summary>
-    /// Body of POST /api/BlockLWSet.
-    /// </summary>
-    public class Block_NameList
-    {
-        public string HotelCode { get; set; }
-        public System.Collections.Generic.List<string> HostNumberList { get; set; }
-    }
 }

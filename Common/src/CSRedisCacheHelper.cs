@@ -1,4 +1,6 @@
 using CSRedis;
+using log4net;
+using System;
 using System.Collections.Concurrent;
 using System.Configuration;
 
@@ -10,6 +12,7 @@ namespace Common
     /// </summary>
     public static class CSRedisCacheHelper
     {
+        private static ILog logger = LogManager.GetLogger(typeof(CSRedisCacheHelper));
         private static readonly string server = ConfigurationManager.AppSettings["redis_server"];
         private static readonly ConcurrentDictionary<int, CSRedisClient> clients = new ConcurrentDictionary<int, CSRedisClient>();
 
@@ -123,17 +126,25 @@ namespace Common
 
         /// <summary>
         /// Reads up to 10 new entries of the UDP stream for the consumer of the group and
-        /// acknowledges them.
+        /// acknowledges them; null (logged) when the read fails, e.g. for a group that does not exist.
         /// </summary>
         public static (string key, (string id, string[] items)[] data)[] StreamConsume(int dbIndex, string group, string consumer)
         {
-            var client = Client(dbIndex);
-            var result = client.XReadGroup(group, consumer, 10, 1, ("All_UDPPackage_Data", ">"));
-            if (result != null)
-                foreach (var stream in result)
-                    foreach (var entry in stream.data)
-                        client.XAck(stream.key, group, entry.id);
-            return result;
+            try
+            {
+                var client = Client(dbIndex);
+                var result = client.XReadGroup(group, consumer, 10, 1, ("All_UDPPackage_Data", ">"));
+                if (result != null)
+                    foreach (var stream in result)
+                        foreach (var entry in stream.data)
+                            client.XAck(stream.key, group, entry.id);
+                return result;
+            }
+            catch (Exception ex)
+            {
+                logger.Error("StreamConsume失败:" + group, ex);
+                return null;
+            }
         }
     }
 }

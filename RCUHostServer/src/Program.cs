@@ -19,7 +19,11 @@ namespace RCUHostServer
 
         static void Main()
         {
-            log4net.Config.BasicConfigurator.Configure();
+            // The code logs what it reports at level Error.
+            log4net.Config.BasicConfigurator.Configure(new log4net.Appender.ConsoleAppender
+            {
+                Layout = new log4net.Layout.SimpleLayout(), Threshold = log4net.Core.Level.Error
+            });
             List<GenericReceiverBase> receivers;
             Start(out receivers);
             Thread.Sleep(Timeout.Infinite);

@@ -1,6 +1,7 @@
 // Calls one operation of each SOAP client proxy against the local stand-in (stubs/SoapStandIn),
 // whose endpoints App.config names, and prints the results.
 using System;
+using RCUHost.ServiceReference1;
 using testwebservice.ServiceReference1;
 using testwebservice.ServiceReference2;
 
@@ -12,8 +13,9 @@ namespace SoapExample
         {
             var blwws = new blwwsSoapClient();
             var syncstatus = new syncstatusSoapClient();
+            var thirdparty = new ThirdpartyServiceClient();
             var standIn = new SoapStandIn.StandIn(blwws.Endpoint.Address.Uri.GetLeftPart(UriPartial.Authority) + "/",
-                typeof(blwwsSoap), typeof(syncstatusSoap));
+                typeof(blwwsSoap), typeof(syncstatusSoap), typeof(IThirdpartyService));
 
             string errorMsg = "none";
             long checkInID = 42;
@@ -23,6 +25,8 @@ namespace SoapExample
             string phoneNumber = "13800000000";
             string customer = syncstatus.GetRoomCustomerByHotelID(1, "101", ref phoneNumber);
             Console.WriteLine("syncstatusSoapClient.GetRoomCustomerByHotelID: {0}, phoneNumber={1}", customer ?? "(none)", phoneNumber);
+
+            Console.WriteLine("ThirdpartyServiceClient.IsExistsAccounts: {0}", thirdparty.IsExistsAccounts("{\"account\":\"A1\"}"));
 
             standIn.Stop();
         }

@@ -1,5 +1,6 @@
 using System;
 using System.ServiceModel;
+using RCUHost.ServiceReference1;
 using testwebservice.ServiceReference1;
 using testwebservice.ServiceReference2;
 using Xunit;
@@ -11,7 +12,7 @@ namespace Tests.Soap
         [Fact]
         public void EachProxyRoundTripsAnOperation()
         {
-            var standIn = new SoapStandIn.StandIn("http://127.0.0.1:18081/", typeof(blwwsSoap), typeof(syncstatusSoap));
+            var standIn = new SoapStandIn.StandIn("http://127.0.0.1:18081/", typeof(blwwsSoap), typeof(syncstatusSoap), typeof(IThirdpartyService));
             try
             {
                 var binding = new BasicHttpBinding();
@@ -24,6 +25,7 @@ namespace Tests.Soap
                 string phoneNumber = "138";
                 Assert.Null(new syncstatusSoapClient(binding, address).GetRoomCustomerByHotelID(1, "101", ref phoneNumber));
                 Assert.Equal("138", phoneNumber);
+                Assert.False(new ThirdpartyServiceClient(binding, address).IsExistsAccounts("{}"));
             }
             finally { standIn.Stop(); }
         }

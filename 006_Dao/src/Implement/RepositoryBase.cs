@@ -1,5 +1,7 @@
 using System.Collections.Generic;
 using System.Linq;
+using System.Runtime.CompilerServices;
+using NHibernate;
 using NHibernate.Linq;
 using Spring.Data.NHibernate.Generic.Support;
 
@@ -7,6 +9,11 @@ namespace Dao.Implement
 {
     public abstract class RepositoryBase<T> : HibernateDaoSupport, IRepository<T> where T : class
     {
+        // Each query reads in a session of its own, left open so that what it loads stays lazily
+        // loadable. NHibernate's LINQ provider holds its session weakly: the table keeps the
+        // session alive as long as the query, or one built on it, is.
+        private static readonly ConditionalWeakTable<IQueryProvider, ISession> QuerySessions = new ConditionalWeakTable<IQueryProvider, ISession>();
+
         public virtual T Get(object id)
         {
             return HibernateTemplate.Get<T>(id);
@@ -47,7 +54,10 @@ namespace Dao.Implement
 
         public virtual IQueryable<T> LoadAll()
         {
-            return Session.Query<T>();
+            ISession session = SessionFactory.OpenSession();
+            IQueryable<T> query = session.Query<T>();
+            QuerySessions.Add(query.Provider, session);
+            return query;
         }
     }
 }

@@ -98,13 +98,12 @@ namespace uPLibrary.Networking.M2Mqtt
                         case 3: // PUBLISH
                             int qos = (header >> 1) & 3;
                             int n = (p[0] << 8) | p[1];
-                            string topic = Encoding.UTF8.GetString(p, 2, n);
                             int start = 2 + n + (qos > 0 ? 2 : 0);
                             if (qos > 0)
                                 Send(qos == 1 ? (byte)0x40 : (byte)0x50, new[] { p[2 + n], p[3 + n] });
                             var payload = new byte[p.Length - start];
                             Array.Copy(p, start, payload, 0, payload.Length);
-                            MqttMsgPublishReceived?.Invoke(this, new MqttMsgPublishEventArgs(topic, payload));
+                            MqttMsgPublishReceived?.Invoke(this, new MqttMsgPublishEventArgs(payload));
                             break;
                         case 6: // PUBREL -> PUBCOMP
                             Send(0x70, p);

@@ -1,10 +1,14 @@
 // Stand-in for Spring.NET's HibernateDaoSupport: the program sets SessionFactory, as Spring did.
+using System;
 using NHibernate;
 
 namespace Spring.Data.NHibernate.Generic.Support
 {
     public abstract class HibernateDaoSupport
     {
+        [ThreadStatic]
+        private static ISession threadSession;
+
         public ISessionFactory SessionFactory
         {
             get { return HibernateTemplate == null ? null : HibernateTemplate.SessionFactory; }
@@ -14,11 +18,22 @@ namespace Spring.Data.NHibernate.Generic.Support
         public HibernateTemplate HibernateTemplate { get; private set; }
 
         /// <summary>
-        /// A new session on each use, left open for the lazy loads of what it returns.
+        /// This thread's session. The repositories run SQL and commands on it, which load no
+        /// entities, so it holds no cache; it is kept, so that a connection a command borrows from
+        /// it is not lost.
         /// </summary>
         protected ISession Session
         {
-            get { return SessionFactory.OpenSession(); }
+            get
+            {
+                if (threadSession == null || threadSession.SessionFactory != SessionFactory)
+                {
+                    if (threadSession != null)
+                        threadSession.Dispose();
+                    threadSession = SessionFactory.OpenSession();
+                }
+                return threadSession;
+            }
         }
     }
 }

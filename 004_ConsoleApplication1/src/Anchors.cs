@@ -1,0 +1,3 @@
+// Namespaces that Program.cs imports without using anything from them.
+namespace DataInterchange { internal static class Anchor { } }
+namespace SocketCode { internal static class Anchor { } }
