@@ -133,21 +133,22 @@ namespace Tests
         public void FaultsAndFaultRecords()
         {
             var host = NewHost();
+            string address = U();
             var faults = Repo<HostFaultsRepository>();
-            faults.Save(new HostFaults { HostID = host.ID, Address = "004001001", AbnormalStatus = 1, StatusDate = DateTime.Now, ElectricQtyDate = DateTime.Now, Abnormal3Date = DateTime.Now, Abnormal4Date = DateTime.Now, Abnormal5Date = DateTime.Now });
-            var fault = faults.Get(host.ID, "004001001");
+            faults.Save(new HostFaults { HostID = host.ID, Address = address, AbnormalStatus = 1, StatusDate = DateTime.Now, ElectricQtyDate = DateTime.Now, Abnormal3Date = DateTime.Now, Abnormal4Date = DateTime.Now, Abnormal5Date = DateTime.Now });
+            var fault = faults.Get(host.ID, address);
             fault.AbnormalElectricQty = 20;
             faults.Update(fault);
-            Assert.Equal(20, faults.Get(host.ID, "004001001").AbnormalElectricQty);
+            Assert.Equal(20, faults.Get(host.ID, address).AbnormalElectricQty);
 
             var records = Repo<HostFaultRecordsRepository>();
-            records.Save(new HostFaultRecords { HostID = host.ID, RoomNumber = host.RoomNumber, ModalAddress = "004001001", Type = 2, Value = 20, Date = DateTime.Now });
+            records.Save(new HostFaultRecords { HostID = host.ID, RoomNumber = host.RoomNumber, ModalAddress = address, Type = 2, Value = 20, Date = DateTime.Now });
             Assert.Contains(host.RoomNumber, records.LoadRoomNumbers(1));
 
             records.DeteleByHostID(host.ID);
-            faults.DeteleByHostID(host.ID);
+            faults.DeleteByAddress(address, 1);
             Assert.DoesNotContain(host.RoomNumber, records.LoadRoomNumbers(1));
-            Assert.Null(faults.Get(host.ID, "004001001"));
+            Assert.Null(faults.Get(host.ID, address));
         }
 
         [Fact]
@@ -244,7 +245,10 @@ namespace Tests
             reports.Save(new HostWordsReport { HostID = host.ID, HotelID = hotelID, ModalAddress = "001", Sentence = "a", CreatedDate = DateTime.Now });
             reports.Save(new HostWordsReport { HostID = host.ID, HotelID = hotelID, ModalAddress = "002", Sentence = "b", CreatedDate = DateTime.Now });
             long total;
-            var page = reports.LoadAllByPage(out total, 1, 1, "desc", "ModalAddress", hotelID).ToList();
+            var page = reports.LoadAllByPage(out total, 1, 1, "desc", "ModalAddress", hotelID);
+            // The query runs later, as the web pages run it: its session must still be there.
+            GC.Collect();
+            GC.WaitForPendingFinalizers();
             Assert.Equal(2, total);
             Assert.Equal("002", page.Single().ModalAddress);
             Assert.Equal("a", reports.Get(host.ID, "001").Sentence);
