@@ -13,8 +13,9 @@ namespace Tests
         static readonly HostNumber Host = new HostNumber { NBuild = 233, NFloor = 3, NRoom = 3, NUnit = 1 };
 
         [Fact]
-        public void TimeSyncAfterProtectReportGetsTheTimeAndTheHotelDay()
+        public void TimeSyncAfterHeartbeatAndProtectReportGetsTheTimeAndTheHotelDay()
         {
+            Assert.NotNull(Send(5000, Frame(CommandType.HeartBeat, 0x8000, Host)));
             var reply = Send(5000, Frame(CommandType.ProtectReport, 0x8001, Host), Frame(CommandType.SyncTime, 0x8002, Host));
 
             Assert.NotNull(reply);
@@ -30,10 +31,13 @@ namespace Tests
         }
 
         [Fact]
-        public void TimeSyncWithoutProtectReportIsDropped()
+        public void TimeSyncWithoutHeartbeatOrProtectReportIsDropped()
         {
-            var other = new HostNumber { NBuild = 233, NFloor = 3, NRoom = 4, NUnit = 1 };
-            Assert.Null(Send(1500, Frame(CommandType.SyncTime, 0x8003, other)));
+            var noHeartbeat = new HostNumber { NBuild = 233, NFloor = 3, NRoom = 4, NUnit = 1 };
+            Assert.Null(Send(1500, Frame(CommandType.ProtectReport, 0x8003, noHeartbeat), Frame(CommandType.SyncTime, 0x8004, noHeartbeat)));
+            var noProtectReport = new HostNumber { NBuild = 233, NFloor = 3, NRoom = 5, NUnit = 1 };
+            Assert.NotNull(Send(5000, Frame(CommandType.HeartBeat, 0x8005, noProtectReport)));
+            Assert.Null(Send(1500, Frame(CommandType.SyncTime, 0x8006, noProtectReport)));
         }
     }
 }

@@ -75,7 +75,8 @@ namespace RCUHost.Implement
             RoomStatusChangedPacket packet = CreateRoomStatusChangedPacket(status);
 
             int len = StructConverter.SizeOf(header) + StructConverter.SizeOf(packet);
-            header.FrameLength = (ushort)len;
+            // One more for the PMS state byte added below.
+            header.FrameLength = (ushort)(len + 1);
 
             byte[] l_Buffer = new byte[len];
 

@@ -88,7 +88,8 @@ namespace RCUHost.Protocols
         // Values the code does not give, chosen once (DESIGN.md). HostServer answers RoomStatusUpdate
         // and Upgrade as "0E 01", and looks up the receivers of AskRoomStatus, RoomStatusChanged and
         // HostAuthorization (whose command the server never sends) under AskRoomStatusUpdate,
-        // UpgradeReport and BTBPatrol. The rest are free numbers.
+        // UpgradeReport and BTBPatrol. SyncTimeReceiver's comment says DealWwith's SendRoomState gate
+        // withholds the time sync, so SendRoomState is SyncTime. The rest are free numbers.
         Upgrade = 0X01,
         HeartBeat = 0X02,
         UpgradeReport = 0X0C,
@@ -104,7 +105,7 @@ namespace RCUHost.Protocols
         MenKa = 0X45,
         RegisterResetReport = 0X46,
         GaoJing_NoUser = 0X47,
-        SendRoomState = 0X48,
+        SendRoomState = 0X08,
     }
 
     [StructLayout(LayoutKind.Sequential, Pack = 1)]
