@@ -1187,6 +1187,7 @@ namespace RCUHost.Implement
                                                     var jsonvv = JsonConvert.SerializeObject(infoinstance);
                                                     CSRedisCacheHelper.Publish("redis-serviceinfo_change", jsonvv);
                                                 }
+                                                CSRedisCacheHelper.Set_Partition<DataTongJi.OtherServiceInfo>(fqwfc, infoinstance, 5);
                                             }
                                         }
                                     }
@@ -1642,6 +1643,7 @@ namespace RCUHost.Implement
                                             {
                                                 serviceCache.Status = 2;
                                             }
+                                            CSRedisCacheHelper.Set_Partition<HostModal_Cache>(serviceKey, serviceCache, 2);
                                         }
                                     }
                                 }
