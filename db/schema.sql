@@ -614,3 +614,27 @@ INSERT INTO tb_RoomType (ID, Name, HotelID) VALUES (1, 'Standard', 1);
 INSERT INTO tb_RoomStatus (ID, Name) VALUES (16, '空房');
 INSERT INTO tb_Hosts (ID, HostNumber, MAC, RoomNumber, IP, HotelID, RoomTypeID, RoomStatusID)
   VALUES (1, '233003003001', '00-11-22-33-44-55', '8001', '127.0.0.1', 1, 1, 16);
+-- The report jobs of tests/RCUHost/ReportJobsTests.cs: hotel 1007 (host numbers '239003...': 1007 =
+-- 239 + 3 * 256), whose partner URLs point at the HTTP stand-in; room types 1007 (0x0E reports) and
+-- 1008 (0x36 reports) with their loops (Type is the Domain.DeviceType number: 7 CardSwitch,
+-- 37 Light, 57 Relay, 59 Resource) and a scene; hosts 1071-1077; room card type 1, the default.
+INSERT INTO tb_SysHotel (ID, Code, Name, DeviceStatusPushURL, FaultPushURL, TVControlToken, TVControlUrl, FCSLoginUrl, FCS_SOS_UUID)
+  VALUES (1007, '1007', 'Hotel 1007', 'http://127.0.0.1:18080/status7', 'http://127.0.0.1:18080/fault7', 'tv7',
+  'http://127.0.0.1:18080/tv7', 'http://127.0.0.1:18080/fcs7', 'sos7');
+INSERT INTO tb_RoomType (ID, Name, HotelID) VALUES (1007, 'R0E', 1007), (1008, 'R36', 1007);
+INSERT INTO tb_RoomCardType (ID, Name) VALUES (1, '普通卡');
+INSERT INTO tb_Hosts (ID, HostNumber, MAC, RoomNumber, IP, HotelID, RoomTypeID, RoomStatusID, FCS_locationUUID) VALUES
+  (1071, '239003007001', '00-00-00-00-10-71', '7001', '127.0.0.1', 1007, 1007, 16, 'loc7001'),
+  (1072, '239003007002', '00-00-00-00-10-72', '7002', '127.0.0.1', 1007, 1007, 16, NULL),
+  (1073, '239003007003', '00-00-00-00-10-73', '7003', '127.0.0.1', 1007, 1008, 16, NULL),
+  (1074, '239003007004', '00-00-00-00-10-74', '7004', '127.0.0.1', 1007, 1007, 16, NULL),
+  (1075, '239003007005', '00-00-00-00-10-75', '7005', '127.0.0.1', 1007, 1007, 16, NULL),
+  (1076, '239003007006', '00-00-00-00-10-76', '7006', '127.0.0.1', 1007, 1007, 16, NULL),
+  (1077, '239003007007', '00-00-00-00-10-77', '7007', '127.0.0.1', 1007, 1007, 16, NULL);
+INSERT INTO tb_RoomTypeModal (ID, RoomTypeID, ModalAddress, Name, Type, ActiveIndicator, Abnormal) VALUES
+  (10071, 1007, '004000001', '取电', 59, 0, 0), (10072, 1007, '004000008', 'SOS', 59, 0, 0),
+  (10073, 1007, '004000013', '门磁', 59, 0, 0), (10074, 1007, '001001001', '灯', 57, 1, 1),
+  (10081, 1008, '004000008', 'SOS', 7, 0, 0), (10082, 1008, '001001001', '灯', 37, 1, 0);
+INSERT INTO tb_HostModal (HostID, RoomTypeModalID) VALUES (1071, 10071), (1071, 10072), (1071, 10073),
+  (1071, 10074), (1072, 10071), (1072, 10073), (1073, 10081), (1073, 10082);
+INSERT INTO tb_RoomTypeScene (ID, RoomTypeID, Type, GroupAddress) VALUES (1007, 1007, 0, '1.2.3');

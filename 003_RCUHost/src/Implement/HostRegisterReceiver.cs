@@ -130,7 +130,7 @@ namespace RCUHost.Implement
                             // returns fewer bytes, BitConverter throws, and the record is not
                             // saved.
                             var iptype = br.ReadByte();
-                            var typenumber = System.Text.Encoding.GetEncoding("GBK").GetString(br.ReadBytes(16)).Replace("\\u0000", "").Replace("\uF8F5", "").Trim();
+                            var typenumber = System.Text.Encoding.GetEncoding("GBK").GetString(br.ReadBytes(16)).Replace("\u0000", "").Replace("\uF8F5", "").Trim();
                             var lanip = string.Join(".", br.ReadBytes(4));
                             var serverip = string.Join(".", br.ReadBytes(4));
                             var subnetmask = string.Join(".", br.ReadBytes(4));
@@ -139,7 +139,7 @@ namespace RCUHost.Implement
                             // usual hosts.
                             var lanport = BitConverter.ToInt32(br.ReadBytes(4), 0);
                             var dns = string.Join(".", br.ReadBytes(4));
-                            var version = System.Text.Encoding.GetEncoding("GBK").GetString(br.ReadBytes(20)).Replace("\\u0000", "").Replace("\uF8F5", "").Trim();
+                            var version = System.Text.Encoding.GetEncoding("GBK").GetString(br.ReadBytes(20)).Replace("\u0000", "").Replace("\uF8F5", "").Trim();
                             byte year = br.ReadByte();
                             byte hour = br.ReadByte();
                             byte min = br.ReadByte();
@@ -152,7 +152,7 @@ namespace RCUHost.Implement
                             // than keeping Now. The RunTime assignment below catches this with its
                             // year < 1800 test.
                             DateTime.TryParse(dt, out rundt);
-                            var launcher = System.Text.Encoding.GetEncoding("GBK").GetString(br.ReadBytes(20)).Replace("\\u0000", "").Replace("\uF8F5", "").Trim();
+                            var launcher = System.Text.Encoding.GetEncoding("GBK").GetString(br.ReadBytes(20)).Replace("\u0000", "").Replace("\uF8F5", "").Trim();
                             // Hyphenated hex, e.g. "00-1A-2B-3C-4D-5E".
                             var mac = BitConverter.ToString(br.ReadBytes(6));
                             var hotelcode = Common.Tools.Byte4ToLong(br.ReadBytes(4));//酒店编码
@@ -184,13 +184,13 @@ namespace RCUHost.Implement
                             var lockstatus = BitConverter.ToInt32(br.ReadBytes(4), 0);//锁状态 该房门是否启用密码开锁 0x00：解锁 0x01：主锁
                             var setexpiretime = BitConverter.ToUInt32(br.ReadBytes(4), 0);//设置有效时间
                             var expiretime = BitConverter.ToUInt32(br.ReadBytes(4), 0);//到期时间
-                            var RoomNumber = System.Text.Encoding.GetEncoding("GBK").GetString(br.ReadBytes(16)).Replace("\\u0000", "").Replace("\uF8F5", "").Trim();
-                            var RoomType = System.Text.Encoding.GetEncoding("GBK").GetString(br.ReadBytes(16)).Replace("\\u0000", "").Replace("\uF8F5", "").Trim();
-                            string RoomRemark = System.Text.Encoding.GetEncoding("GBK").GetString(br.ReadBytes(96)).Replace("\\u0000", "").Replace("\uF8F5", "").Trim();//备注
-                            var Core = System.Text.Encoding.GetEncoding("GBK").GetString(br.ReadBytes(64)).Replace("\\u0000", "").Replace("\uF8F5", "").Trim();//内核版本 
-                            var Model = System.Text.Encoding.GetEncoding("GBK").GetString(br.ReadBytes(64)).Replace("\\u0000", "").Replace("\uF8F5", "").Trim();//型号
-                            var HotelName = System.Text.Encoding.GetEncoding("GBK").GetString(br.ReadBytes(32)).Replace("\\u0000", "").Replace("\uF8F5", "").Trim();//酒店名称
-                            var RoomTypeRemark = System.Text.Encoding.GetEncoding("GBK").GetString(br.ReadBytes(32)).Replace("\\u0000", "").Replace("\uF8F5", "").Trim();//类型名称       
+                            var RoomNumber = System.Text.Encoding.GetEncoding("GBK").GetString(br.ReadBytes(16)).Replace("\u0000", "").Replace("\uF8F5", "").Trim();
+                            var RoomType = System.Text.Encoding.GetEncoding("GBK").GetString(br.ReadBytes(16)).Replace("\u0000", "").Replace("\uF8F5", "").Trim();
+                            string RoomRemark = System.Text.Encoding.GetEncoding("GBK").GetString(br.ReadBytes(96)).Replace("\u0000", "").Replace("\uF8F5", "").Trim();//备注
+                            var Core = System.Text.Encoding.GetEncoding("GBK").GetString(br.ReadBytes(64)).Replace("\u0000", "").Replace("\uF8F5", "").Trim();//内核版本 
+                            var Model = System.Text.Encoding.GetEncoding("GBK").GetString(br.ReadBytes(64)).Replace("\u0000", "").Replace("\uF8F5", "").Trim();//型号
+                            var HotelName = System.Text.Encoding.GetEncoding("GBK").GetString(br.ReadBytes(32)).Replace("\u0000", "").Replace("\uF8F5", "").Trim();//酒店名称
+                            var RoomTypeRemark = System.Text.Encoding.GetEncoding("GBK").GetString(br.ReadBytes(32)).Replace("\u0000", "").Replace("\uF8F5", "").Trim();//类型名称       
                             #endregion
 
                             #region 初始化主机注册信息

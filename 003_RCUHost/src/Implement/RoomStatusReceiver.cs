@@ -493,7 +493,7 @@ namespace RCUHost.Implement
                             IsNeedInsert = true;
                             hs = new HostScene
                             {
-                                HostID = host.RoomType.ID,
+                                HostID = host.ID,
                                 Scene = rts,
                                 Status = (int)UseStatus.Unuse,
                                 Time = 0,
@@ -922,9 +922,6 @@ namespace RCUHost.Implement
 
                                             if (host.DoorLockStatus != flag5)
                                             {
-
-                                                host.DoorLockStatus = flag5;
-
                                                 if (flag5)
                                                 {
                                                     CommonEntity.RR.FCS_PushData(FCS_MenCi_Open, fcs_locationUUID, prppertyid, loginuri, loginusername, loginuserpassword, hostcode, roomnumber);
