@@ -46,6 +46,13 @@ namespace RCUHostServer
             var settings = R<SysSettingRepository>();
             var logs = R<SysSystemLogsRepository>();
             var hotel = R<SysHotelRepository>();
+            var modalRecord = R<HostModalRecordRepository>();
+            var faults = R<HostFaultsRepository>();
+            var faultRecords = R<HostFaultRecordsRepository>();
+            var hostScene = R<HostSceneRepository>();
+            var season = R<HotelSeasonRepository>();
+            var airControl = R<HotelAirControlRepository>();
+            var carbon = R<CarbonScene_SetRepository>();
             var hs = new HostServer { HostRepository = host, HostModalRepository = modal, SysOauth2Repository = oauth, SysHotelRepository = hotel };
             var deviceControl = new DeviceControlReceiver();
             receivers = new List<GenericReceiverBase>
@@ -53,20 +60,20 @@ namespace RCUHostServer
                 deviceControl,
                 new RoomStatusReceiver
                 {
-                    HostRepository = host, HostModalRepository = modal, HostModalRecordRepository = R<HostModalRecordRepository>(),
-                    HostFaultsRepository = R<HostFaultsRepository>(), HostFaultRecordsRepository = R<HostFaultRecordsRepository>(),
-                    HostSceneRepository = R<HostSceneRepository>(), RoomTypeSceneRepository = scene, SysOauth2Repository = oauth,
-                    RoomCardRepository = card, RoomCardTypeRepository = cardType, HotelSeasonRepository = R<HotelSeasonRepository>(),
-                    HotelAirControlRepository = R<HotelAirControlRepository>(), CarbonScene_SetRepository = R<CarbonScene_SetRepository>(),
+                    HostRepository = host, HostModalRepository = modal, HostModalRecordRepository = modalRecord,
+                    HostFaultsRepository = faults, HostFaultRecordsRepository = faultRecords,
+                    HostSceneRepository = hostScene, RoomTypeSceneRepository = scene, SysOauth2Repository = oauth,
+                    RoomCardRepository = card, RoomCardTypeRepository = cardType, HotelSeasonRepository = season,
+                    HotelAirControlRepository = airControl, CarbonScene_SetRepository = carbon,
                     DeviceControlReceiver = deviceControl
                 },
                 new New_RoomStatusReceiver
                 {
-                    HostRepository = host, HostModalRepository = modal, HostModalRecordRepository = R<HostModalRecordRepository>(),
-                    HostFaultsRepository = R<HostFaultsRepository>(), HostFaultRecordsRepository = R<HostFaultRecordsRepository>(),
-                    HostSceneRepository = R<HostSceneRepository>(), RoomTypeSceneRepository = scene, SysOauth2Repository = oauth,
-                    RoomCardRepository = card, RoomCardTypeRepository = cardType, HotelSeasonRepository = R<HotelSeasonRepository>(),
-                    HotelAirControlRepository = R<HotelAirControlRepository>(), CarbonScene_SetRepository = R<CarbonScene_SetRepository>(),
+                    HostRepository = host, HostModalRepository = modal, HostModalRecordRepository = modalRecord,
+                    HostFaultsRepository = faults, HostFaultRecordsRepository = faultRecords,
+                    HostSceneRepository = hostScene, RoomTypeSceneRepository = scene, SysOauth2Repository = oauth,
+                    RoomCardRepository = card, RoomCardTypeRepository = cardType, HotelSeasonRepository = season,
+                    HotelAirControlRepository = airControl, CarbonScene_SetRepository = carbon,
                     DeviceControlReceiver = deviceControl
                 },
                 new RoomCardReceiver { HostRepository = host, RoomCardRepository = card, RoomCardTypeRepository = cardType },
