@@ -1,8 +1,8 @@
 #!/usr/bin/env bash
 # Installs what a fresh machine lacks and starts the servers that the programs and the tests use,
-# all on 127.0.0.1: MariaDB in MSSQL mode, with table names case-insensitive as on SQL Server and the
-# schema of db/ (port 3306), Redis (6379) and
-# mosquitto (1883). Running it again reloads the schema, so each test run starts from the seed rows.
+# all on 127.0.0.1: MariaDB (port 3306) in MSSQL mode, with table names case-insensitive as on SQL
+# Server and the schema of db/; Redis (6379) and mosquitto (1883). Running it again reloads the
+# schema, so each test run starts from the seed rows.
 set -euo pipefail
 cd "$(dirname "$0")/.."
 need=()
@@ -14,7 +14,9 @@ if [ ${#need[@]} -gt 0 ]; then
   apt-get update -qq
   DEBIAN_FRONTEND=noninteractive apt-get install -y -qq "${need[@]}" >/dev/null
 fi
-if ! mariadb-admin ping >/dev/null 2>&1; then
+# A server that runs without these options (e.g. one the package started) is restarted with them.
+if [ "$(mariadb -Nse 'select @@lower_case_table_names' 2>/dev/null)" != 1 ]; then
+  mariadb-admin shutdown >/dev/null 2>&1 || true
   mkdir -p /run/mysqld && chown mysql:mysql /run/mysqld
   (setsid mariadbd --user=mysql --bind-address=127.0.0.1 --port=3306 --sql-mode=MSSQL --lower-case-table-names=1 >/tmp/mariadb.log 2>&1 &)
   for _ in $(seq 60); do mariadb-admin ping >/dev/null 2>&1 && break; sleep 1; done
