@@ -15,7 +15,7 @@ if [ ${#need[@]} -gt 0 ]; then
   DEBIAN_FRONTEND=noninteractive apt-get install -y -qq "${need[@]}" >/dev/null
 fi
 # A server that runs without these options (e.g. one the package started) is restarted with them.
-if [ "$(mariadb -Nse 'select @@lower_case_table_names' 2>/dev/null)" != 1 ]; then
+if [ "$(mariadb -Nse "select @@lower_case_table_names = 1 and @@sql_mode like '%MSSQL%'" 2>/dev/null)" != 1 ]; then
   mariadb-admin shutdown >/dev/null 2>&1 || true
   mkdir -p /run/mysqld && chown mysql:mysql /run/mysqld
   (setsid mariadbd --user=mysql --bind-address=127.0.0.1 --port=3306 --sql-mode=MSSQL --lower-case-table-names=1 >/tmp/mariadb.log 2>&1 &)

@@ -11,7 +11,7 @@ namespace CommonEntity
 {
     public class HiWei
     {
-        public static string BaseUrl = System.Configuration.ConfigurationManager.AppSettings["HiWeiUrl"] ?? "tvos.hw-iot.com.cn";
+        public static string BaseUrl = "tvos.hw-iot.com.cn";
 
         /// <summary>
         /// Posts a User as a JSON body to the authenticate endpoint.

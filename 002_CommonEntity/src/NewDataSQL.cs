@@ -4,7 +4,7 @@ namespace CommonEntity
 {
     public  class NewDataSQL
     {
-        public static string BaseUrl = System.Configuration.ConfigurationManager.AppSettings["NewDataSQLUrl"] ?? "http://localhost:7000/";
+        public static string BaseUrl = "http://localhost:7000/";
         /// <summary>
         /// Fire-and-forget POST to the local service on port 7000. Returns before the request
         /// completes, and the result is ignored.

@@ -1,5 +1,5 @@
 // Stand-in for the partner HTTP services that cannot be had here (XiaoDu, TianMao, TCL, SkyWorth,
-// FCS, HiWei, TV, MelmeRix, the debug_log_report_url relay, missionsys_address). Their base URLs
+// FCS, TV, MelmeRix, the debug_log_report_url relay, missionsys_address). Their base URLs
 // come from settings and point at it. It records every request (method, path+query, body) and
 // answers 200 with JSON so the callers go on: a fresh token for token/login calls (TCL, XiaoDu:
 // errno+data; FCS: success+data), a new job for an FCS job request, else a plain success body.
