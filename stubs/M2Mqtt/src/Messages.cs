@@ -19,6 +19,5 @@ namespace uPLibrary.Networking.M2Mqtt.Messages
 }
 
 // Namespaces that 003_RCUHost imports without using anything from them.
-namespace M2Mqtt { internal static class Anchor { } }
 namespace M2Mqtt.Messages { internal static class Anchor { } }
 namespace M2Mqtt.Exceptions { internal static class Anchor { } }
