@@ -51,7 +51,7 @@ namespace Tests
         }
 
         /// <summary>An RCU of hotel 1001 (or the given one) with a free host number, saved in the database if asked.</summary>
-        static Rcu NewRcu(bool save, int hotelCode = 1001)
+        static KnownRcu NewRcu(bool save, int hotelCode = 1001)
         {
             var hosts = R<HostRepository>();
             HostNumber n;
@@ -65,7 +65,7 @@ namespace Tests
             };
             if (save)
                 hosts.Save(host);
-            return new Rcu(n, host);
+            return new KnownRcu(n, host);
         }
 
         /// <summary>Polls until the condition holds (database writes run in the server's tasks).</summary>
@@ -161,7 +161,7 @@ namespace Tests
 
                 // MessageIP 127.0.0.1 (tb_SysSetting), TFTPPort 6969, MD5, 3 blocks of 512, type, name.
                 var expected = new byte[] { 127, 0, 0, 1, 0x39, 0x1B }.Concat(md5).Concat(new byte[] { 3, 0, 1 }).Concat(Encoding.ASCII.GetBytes(href));
-                Assert.Equal(expected, Body(rcu.Receive(), CommandType.TFTPUpdate, 0xFFFF));
+                Assert.Equal(expected, Body(rcu.Next(), CommandType.TFTPUpdate, 0xFFFF));
 
                 var reply = new byte[22];
                 reply[0] = 1;
@@ -186,7 +186,7 @@ namespace Tests
                 // FTP 127.0.0.1:21, MD5, type, the lengths of user, password and name, then those (tb_SysSetting).
                 var expected = new byte[] { 127, 0, 0, 1, 21, 0 }.Concat(md5).Concat(new byte[] { 0, 7, 7, (byte)href.Length })
                     .Concat(Encoding.ASCII.GetBytes("ftpuserftpuser" + href));
-                Assert.Equal(expected, Body(rcu.Receive(), CommandType.FTPUpdate, 0xFFFF));
+                Assert.Equal(expected, Body(rcu.Next(), CommandType.FTPUpdate, 0xFFFF));
                 Assert.Equal((int)HostUpdateStatusType.Initialize, ftp.HostUpdateStatusRepository.Get(rcu.Host, update).Status);
 
                 // Downloading is acknowledged and stored.
@@ -209,11 +209,11 @@ namespace Tests
 
                 // MD5, 3 blocks, this machine's IPv4, MessagePort 3339 (tb_SysSetting).
                 var expected = md5.Concat(new byte[] { 3, 0 }).Concat(IPAddress.Parse(Tools.GetLocalIP()).GetAddressBytes()).Concat(new byte[] { 0x0B, 0x0D });
-                Assert.Equal(expected, Body(rcu.Receive(), CommandType.UpdateConfig, 0xFFFF));
+                Assert.Equal(expected, Body(rcu.Next(), CommandType.UpdateConfig, 0xFFFF));
 
                 // A file that is not there stops the upgrade before anything is sent.
                 Assert.Throws<ApplicationException>(() => config.Update(new HostUpdate { Href = "/missing.cfg", Md5 = Hex(md5) }, new List<Host> { rcu.Host }));
-                Assert.Null(rcu.Receive(1000));
+                Assert.Null(rcu.Next(1000));
             }
         }
 
@@ -230,7 +230,7 @@ namespace Tests
 
                 var accredit = Receiver<AuthorizationReceiver>();
                 accredit.AccreditForHost(new List<Host> { rcu.Host }, DateTime.Now.AddDays(30));
-                Assert.Null(rcu.Receive(1000));
+                Assert.Null(rcu.Next(1000));
                 Assert.Throws<OverflowException>(() => accredit.AccreditForHost(new List<Host> { rcu.Host }, DateTime.Now.AddDays(-2)));
             }
         }
@@ -247,17 +247,17 @@ namespace Tests
                     new Device { Address = "007001001", AddressType = AddressType.DeviceAddress, Type = DeviceType.AirCondition, AirExecMode = 27928 },
                     new Device { Address = "1.2.3", AddressType = AddressType.GroupAddress, Status = 1 },
                 });
-                Assert.Equal(new byte[] { 3, 1, 2, 3, 0, 1, 80, 7, 1, 1, 0, 0x18, 0x6D, 0, 1, 2, 3, 1, 0 }, Body(rcu.Receive(), CommandType.DeviceControl));
+                Assert.Equal(new byte[] { 3, 1, 2, 3, 0, 1, 80, 7, 1, 1, 0, 0x18, 0x6D, 0, 1, 2, 3, 1, 0 }, Body(rcu.Next(), CommandType.DeviceControl));
 
                 // A repeat under one key keeps the first frame number.
                 string key = Guid.NewGuid().ToString("N");
                 var light = new Device { Address = "001002003", AddressType = AddressType.DeviceAddress, Type = DeviceType.Light, Status = 0 };
                 control.Send_Repeat(key, rcu.Host, light);
-                var first = (SystemHeader)StructConverter.BytesToStruct(rcu.Receive(), typeof(SystemHeader));
+                var first = (SystemHeader)StructConverter.BytesToStruct(rcu.Next(), typeof(SystemHeader));
                 control.Send(rcu.Host, light);
-                rcu.Receive();
+                rcu.Next();
                 control.Send_Repeat(key, rcu.Host, light);
-                Assert.Equal(new byte[] { 1, 1, 2, 3, 0, 0, 0 }, Body(rcu.Receive(), CommandType.DeviceControl, first.FrameNo));
+                Assert.Equal(new byte[] { 1, 1, 2, 3, 0, 0, 0 }, Body(rcu.Next(), CommandType.DeviceControl, first.FrameNo));
             }
         }
 
@@ -272,13 +272,13 @@ namespace Tests
                     Modal = new RoomTypeModal { ModalType = new ModalType { ID = 2 } }, OnOff = true, SettingTemp = 24, CompensatoryTemp = -1.5f,
                     Speed = 3, Mode = 1, SleepFlag = true, SleepStartTime = "22:30", SleepEndTime = "07:00"
                 }, rcu.Host);
-                var body = Body(rcu.Receive(), CommandType.AirConditionStatus);
+                var body = Body(rcu.Next(), CommandType.AirConditionStatus);
                 Assert.Equal(41, body.Length);
                 Assert.Equal(new byte[] { 2, 1, 24, 0x8F, 3, 1 }, body.Take(6));
                 Assert.Equal(new byte[] { 1, 22, 30, 7, 0 }, body.Skip(22).Take(5));
 
                 air.SetLockTemp(rcu.Host, 2, true, 26);
-                Assert.Equal(new byte[] { 2, (byte)AirProperty.IsLock, 1, 26 }, Body(rcu.Receive(), CommandType.AirConditionStatus));
+                Assert.Equal(new byte[] { 2, (byte)AirProperty.IsLock, 1, 26 }, Body(rcu.Next(), CommandType.AirConditionStatus));
                 // Multi-byte properties must go through their own methods.
                 Assert.Throws<ApplicationException>(() => air.SetAirProperty(rcu.Host, 2, AirProperty.IsLock, 1));
             }
@@ -293,13 +293,13 @@ namespace Tests
                 var ask = Receiver<AskRoomStatusChangedReceiver>();
                 var status = new RoomStatus { ID = 2 };
                 changed.SendRoomStatus(rcu.Host, status);
-                Assert.Equal(new byte[] { 2, 1 }, Body(rcu.Receive(), CommandType.RoomStatusChanged));
+                Assert.Equal(new byte[] { 2, 1 }, Body(rcu.Next(), CommandType.RoomStatusChanged));
                 changed.SendRoomStatusSelfWithFrameNo(rcu.Host.HostNumber, rcu.Host.MAC, status, new byte[] { 0x05, 0x81 });
-                Assert.Equal(new byte[] { 2, 0 }, Body(rcu.Receive(), CommandType.RoomStatusChanged, 0x8105));
+                Assert.Equal(new byte[] { 2, 0 }, Body(rcu.Next(), CommandType.RoomStatusChanged, 0x8105));
                 ask.SendRoomStatusSelf(rcu.Host.HostNumber, rcu.Host.MAC, status, new byte[] { 0x06, 0x81 });
-                Assert.Equal(new byte[] { 2 }, Body(rcu.Receive(), CommandType.AskRoomStatus, 0x8106));
+                Assert.Equal(new byte[] { 2 }, Body(rcu.Next(), CommandType.AskRoomStatus, 0x8106));
                 ask.SendRoomStatusSelfNew(rcu.Host.HostNumber, rcu.Host.MAC, status, new byte[] { 0x07, 0x81 }, 3);
-                Assert.Equal(new byte[] { 2, 3 }, Body(rcu.Receive(), CommandType.AskRoomStatus, 0x8107));
+                Assert.Equal(new byte[] { 2, 3 }, Body(rcu.Next(), CommandType.AskRoomStatus, 0x8107));
             }
         }
 
@@ -317,7 +317,7 @@ namespace Tests
                 Action<Action, CommandType, byte[]> expect = (send, cmd, body) =>
                 {
                     send();
-                    Assert.Equal(body, Body(rcu.Receive(), cmd));
+                    Assert.Equal(body, Body(rcu.Next(), cmd));
                 };
                 expect(() => Receiver<CurtainControlReceiver>().SendCtrl(host, 5, (CurtainCtrl)2), CommandType.CurtainControl, new byte[] { 5, 2 });
                 expect(() => Receiver<MusicControlReceiver>().SendKey(host, (MusicKey)3), CommandType.MusicControl, new byte[] { 0, 3 });
@@ -333,7 +333,7 @@ namespace Tests
 
                 // The register block: 11 tag/value pairs, hotel code, host ID, room type ID, room number, room type name.
                 Receiver<HostRegisterSetReceiver>().Send(host);
-                var block = Body(rcu.Receive(), CommandType.SetRegister);
+                var block = Body(rcu.Next(), CommandType.SetRegister);
                 Assert.Equal(89, block.Length);
                 Assert.Equal(new byte[] { 11, 0x38, 0, 0, 0, 0xE9, 3, 0, 0, 0x44, 0, 0, 0, 7, 0, 0, 0, 0x48, 0, 0, 0, 1, 0, 0, 0, 0, 1, 0, 0, 56, 48, 48, 49 }, block.Take(33));
                 Assert.Equal(new byte[] { 0x10, 1, 0, 0, 83, 116, 100, 0 }, block.Skip(57).Take(8));
@@ -356,7 +356,7 @@ namespace Tests
             using (var rcu = NewRcu(true))
             {
                 Receiver<TFTPSettingReceiver>().Send_Setting_Data(new byte[] { 0xFF, 0x45, 0x00 }, rcu.Host.HostNumber, rcu.Host.MAC);
-                Assert.Equal(new byte[] { 0xFF, 0x45, 0x00 }, Body(rcu.Receive(), CommandType.TFTPLog_Setting));
+                Assert.Equal(new byte[] { 0xFF, 0x45, 0x00 }, Body(rcu.Next(), CommandType.TFTPLog_Setting));
 
                 // The report (trigger, port 69, last time 30, domain) is stored and relayed; a second one updates the row.
                 var tftp = Receiver<TFTPReceiver>().TFTPLogRepository;
@@ -384,58 +384,26 @@ namespace Tests
                 }
 
                 HostTimingControlHelper.HostTimingControl(Receiver<DeviceControlReceiver>());
-                Assert.Equal(new byte[] { 1, 0, 1, 2, 3, 1, 0 }, Body(rcu.Receive(), CommandType.DeviceControl));
+                Assert.Equal(new byte[] { 1, 0, 1, 2, 3, 1, 0 }, Body(rcu.Next(), CommandType.DeviceControl));
                 Eventually(() => HostTimingControlHelper.HostTimingControlRepository.Get(timing.ID).ExecStatus);
                 HostTimingControlHelper.HostTimingControlRepository.Delete(timing.ID);
             }
         }
 
         /// <summary>
-        /// One RCU on its own socket. Its first heartbeat is acknowledged once the server has stored
+        /// An RCU of a known host. Its first heartbeat is acknowledged once the server has stored
         /// its endpoint, so commands to its host number reach this socket after that.
         /// </summary>
-        public sealed class Rcu : IDisposable
+        public sealed class KnownRcu : Rcu
         {
             public readonly HostNumber Number;
             public readonly Host Host;
-            readonly UdpClient udp = new UdpClient(new IPEndPoint(IPAddress.Loopback, 0));
 
-            public Rcu(HostNumber number, Host host)
+            public KnownRcu(HostNumber number, Host host)
             {
                 Number = number;
                 Host = host;
                 Assert.NotNull(Ask(Frame(CommandType.HeartBeat, 0x8000, number)));
-            }
-
-            public void Send(byte[] frame)
-            {
-                udp.Send(frame, frame.Length, "127.0.0.1", 3339);
-            }
-
-            /// <summary>Sends the frame; the next frame the server sends, or null.</summary>
-            public byte[] Ask(byte[] frame)
-            {
-                Send(frame);
-                return Receive();
-            }
-
-            public byte[] Receive(int timeoutMs = 5000)
-            {
-                udp.Client.ReceiveTimeout = timeoutMs;
-                try
-                {
-                    IPEndPoint from = null;
-                    return udp.Receive(ref from);
-                }
-                catch (SocketException)
-                {
-                    return null;
-                }
-            }
-
-            public void Dispose()
-            {
-                udp.Close();
             }
         }
     }

@@ -49,24 +49,50 @@ namespace Tests
         /// </summary>
         public static byte[] Send(int timeoutMs, params byte[][] frames)
         {
-            using (var rcu = new UdpClient(new IPEndPoint(IPAddress.Loopback, 0)))
+            using (var rcu = new Rcu())
             {
-                rcu.Client.ReceiveTimeout = timeoutMs;
-                foreach (var frame in frames)
-                {
-                    rcu.Send(frame, frame.Length, "127.0.0.1", 3339);
-                }
+                rcu.Send(frames);
+                return rcu.Next(timeoutMs);
+            }
+        }
+    }
+
+    /// <summary>One RCU socket; Next is the next frame the server sends it that matches, or null.</summary>
+    public class Rcu : IDisposable
+    {
+        public readonly UdpClient Udp = new UdpClient(new IPEndPoint(IPAddress.Loopback, 0));
+
+        public int Port { get { return ((IPEndPoint)Udp.Client.LocalEndPoint).Port; } }
+
+        public void Send(params byte[][] frames)
+        {
+            foreach (var f in frames) Udp.Send(f, f.Length, "127.0.0.1", 3339);
+        }
+
+        public byte[] Next(int ms = 5000, Func<byte[], bool> match = null)
+        {
+            for (var end = DateTime.Now.AddMilliseconds(ms); DateTime.Now < end;)
+            {
+                Udp.Client.ReceiveTimeout = Math.Max(1, (int)(end - DateTime.Now).TotalMilliseconds);
                 try
                 {
                     IPEndPoint from = null;
-                    return rcu.Receive(ref from);
+                    var f = Udp.Receive(ref from);
+                    if (match == null || match(f)) return f;
                 }
-                catch (SocketException)
-                {
-                    return null;
-                }
+                catch (SocketException) { }
             }
+            return null;
         }
+
+        /// <summary>Sends the frame; the next frame the server sends, or null.</summary>
+        public byte[] Ask(byte[] frame)
+        {
+            Send(frame);
+            return Next();
+        }
+
+        public void Dispose() { Udp.Close(); }
     }
 
     [CollectionDefinition("RCUHost")]
