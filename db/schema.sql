@@ -626,3 +626,10 @@ INSERT INTO tb_RoomTypeModal (ID, RoomTypeID, ModalAddress, Name, Type, ActiveIn
 INSERT INTO tb_HostModal (HostID, RoomTypeModalID) VALUES (1071, 10071), (1071, 10072), (1071, 10073),
   (1071, 10074), (1072, 10071), (1072, 10073), (1073, 10081), (1073, 10082);
 INSERT INTO tb_RoomTypeScene (ID, RoomTypeID, Type, GroupAddress) VALUES (1007, 1007, 0, '1.2.3');
+-- The door-card and energy reports of tests/RCUHost/HostServerJobsTests.cs: hotel 1012 (host numbers
+-- '244003...': 1012 = 244 + 3 * 256) uses the new-version protocol, so the start maps its hosts' IDs.
+INSERT INTO tb_SysHotel (ID, Code, Name, IsNewVersionProtocol, WelcomeSpeech, GoodbyeSpeech)
+  VALUES (1012, '1012', 'Hotel 1012', 1, 'welcome-1012', 'goodbye-1012');
+INSERT INTO tb_Hosts (ID, HostNumber, MAC, RoomNumber, HotelID, XiaoDuCUID, TianMaoCUID) VALUES
+  (1121, '244003012001', '00-00-00-00-11-21', '1201', 1012, 'xd1121', 'play1121&cust1121'),
+  (1122, '244003012002', '00-00-00-00-11-22', '1202', 1012, NULL, NULL);

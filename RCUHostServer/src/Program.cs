@@ -1,5 +1,8 @@
 using System.Collections.Generic;
+using System.Linq;
 using System.Threading;
+using Common;
+using CommonEntity;
 using Dao.Implement;
 using NHibernate;
 using RCUHost.Implement;
@@ -118,9 +121,19 @@ namespace RCUHostServer
             HostTimingControlHelper.HostTimingControlRepository = R<HostTimingControlRepository>();
             HostTimingControlHelper.RoomTypeSceneModalRepository = R<RoomTypeSceneModalRepository>();
             HostTimingControlHelper.RoomTypeSceneRepository = scene;
+            // The host id and room number of each host number, which the card and energy reports read.
+            System.Action mappings = () =>
+            {
+                var ids = host.LoadAllID_HostNumberMapping().SelectMany(m => new object[] { m.HostNumber, m.Id }).ToArray();
+                var rooms = host.LoadAll_RoomNumberMapping().SelectMany(m => new object[] { m.HostNumber, m.RoomNumber }).ToArray();
+                if (ids.Length > 0) CSRedisCacheHelper.HMSet(5, 60, CacheKey.HostId_HostNumber, ids);
+                if (rooms.Length > 0) CSRedisCacheHelper.HMSet(5, 60, CacheKey.RoomNumber_HostNumber, rooms);
+            };
+            mappings();
             hs.Init();
-            // A timing fires in the 6 minutes after its time, so one run every 6 minutes sends it once.
-            timing = new Timer(s => HostTimingControlHelper.HostTimingControl(deviceControl), null, 0, 6 * 60 * 1000);
+            // A timing fires in the 6 minutes after its time, so one run every 6 minutes sends it once;
+            // the same run loads the hosts added since.
+            timing = new Timer(s => { mappings(); HostTimingControlHelper.HostTimingControl(deviceControl); }, null, 0, 6 * 60 * 1000);
             return hs;
         }
     }
