@@ -21,6 +21,8 @@ if [ "$(mariadb -Nse "select @@lower_case_table_names = 1 and @@sql_mode like '%
   (setsid mariadbd --user=mysql --bind-address=127.0.0.1 --port=3306 --sql-mode=MSSQL --lower-case-table-names=1 >/tmp/mariadb.log 2>&1 &)
   for _ in $(seq 60); do mariadb-admin ping >/dev/null 2>&1 && break; sleep 1; done
 fi
+# RCULogReceiver resolves the log server's name for every hotel but 1564: here it is this machine.
+getent hosts log-nas.example >/dev/null || printf '\n127.0.0.1 log-nas.example\n' >> /etc/hosts
 if [ -f db/schema.sql ]; then mariadb < db/schema.sql; fi
 redis-cli -h 127.0.0.1 ping >/dev/null 2>&1 || redis-server --bind 127.0.0.1 --port 6379 --save '' --daemonize yes >/dev/null
 pgrep -x mosquitto >/dev/null || mosquitto -d -p 1883

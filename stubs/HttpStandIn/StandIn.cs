@@ -1,6 +1,7 @@
 // Stand-in for the partner HTTP services that cannot be had here (XiaoDu, TianMao, TCL, SkyWorth,
-// FCS, TV, MelmeRix, the debug_log_report_url relay, missionsys_address). Their base URLs
-// come from settings and point at it. It records every request (method, path+query, body) and
+// FCS, TV, MelmeRix, the debug_log_report_url relay, missionsys_address; on port 7000, the local
+// service of NewDataSQL). Their base URLs come from settings and point at it; it answers both
+// 127.0.0.1 and localhost. It records every request (method, path+query, body) and
 // answers 200 with JSON so the callers go on: a fresh token for token/login calls (TCL, XiaoDu:
 // errno+data; FCS: success+data), a new job for an FCS job request, else a plain success body.
 using System;
@@ -37,6 +38,7 @@ namespace HttpStandIn
         public StandIn(int port)
         {
             listener.Prefixes.Add("http://127.0.0.1:" + port + "/");
+            listener.Prefixes.Add("http://localhost:" + port + "/");
             listener.Start();
             new Thread(Loop) { IsBackground = true }.Start();
         }

@@ -85,6 +85,34 @@ namespace Tests
         }
 
         [Fact]
+        public void HiWeiLoginPostsTheUser()
+        {
+            HiWei.BaseUrl = "http://127.0.0.1:18080";
+            new HiWei().Login();
+            var r = http.WaitFor(x => x.Path == "/api/security/authenticate");
+            Assert.Contains("\"username\":\"\"", r.Body);
+            Assert.Contains("\"oauth_id\":1", r.Body);
+        }
+
+        [Fact]
+        public void GenericHostNumberPostsTheHotelToTheLocalService()
+        {
+            var local = new StandIn(7000);
+            try
+            {
+                string hotel = Id();
+                NewDataSQL.GenericHOSTNUMBER(hotel, "1001");
+                var r = local.WaitFor(x => x.Body.Contains(hotel));
+                Assert.Equal("/api/Values/GenericHOSTNUMBER", r.Path);
+                Assert.Contains("HotelCode=1001", r.Body);
+            }
+            finally
+            {
+                local.Stop();
+            }
+        }
+
+        [Fact]
         public void LogRelayPostsTopicAndPayload()
         {
             string topic = Id();

@@ -340,13 +340,19 @@ namespace Tests
             }
         }
 
+        // Hotel 1564 gets its fixed address; any other hotel the one log-nas.example resolves to
+        // (.ci/services.sh maps that name to this machine where it does not resolve).
         [Fact]
-        public void RcuLogServerQueryOfHotel1564GetsItsAddress()
+        public void RcuLogServerQueryGetsTheHotelsLogAddress()
         {
-            // Other hotels resolve log-nas.example, a name of the original network that cannot resolve here.
             using (var rcu = NewRcu(false, 1564))
             {
                 Assert.Equal(new byte[] { 203, 0, 113, 26 }, Body(rcu.Ask(Frame(CommandType.SetRCULog, 0x8201, rcu.Number)), CommandType.SetRCULog));
+            }
+            var nas = Dns.GetHostAddresses("log-nas.example").First(a => a.AddressFamily == AddressFamily.InterNetwork);
+            using (var rcu = NewRcu(false))
+            {
+                Assert.Equal(nas.GetAddressBytes(), Body(rcu.Ask(Frame(CommandType.SetRCULog, 0x8202, rcu.Number)), CommandType.SetRCULog));
             }
         }
 

@@ -130,7 +130,7 @@ namespace Tests
             Assert.Equal("1", Db("SELECT Status FROM tb_HostModal WHERE HostID=1071 AND RoomTypeModalID=10074", "1"));
             Assert.Equal("1", Db("SELECT Status FROM tb_HostScene WHERE HostID=1071", "1"));
             Assert.Equal("5", Db("SELECT Abnormal3 FROM tb_HostFaults WHERE HostID=1071 AND Address='001001001'", "5"));
-            Assert.Equal("1", Db("SELECT COUNT(*) FROM tb_HostFaultRecords WHERE HostID=1071 AND Type=3 AND Value=5"));
+            Assert.Equal("1", Db("SELECT COUNT(*) FROM tb_HostFaultRecords WHERE HostID=1071 AND Type=3 AND Value=5", "1"));
             // Card power on binds the hotel's card of type 1; the door is open.
             Assert.Equal("1", Db("SELECT RoomCardID IS NOT NULL FROM tb_Hosts WHERE ID=1071", "1"));
             Assert.Equal("True", Db("SELECT DoorLockStatus FROM tb_Hosts WHERE ID=1071", "True"));
@@ -184,7 +184,7 @@ namespace Tests
             Assert.Equal("7004", Db("SELECT c.CardNumber FROM tb_Hosts h JOIN tb_RoomCard c ON c.ID=h.RoomCardID WHERE h.ID=1074 AND c.RoomCardTypeID=1", "7004"));
             Send(5000, Frame(CommandType.InsertCard, 0x8402, Host(4), new byte[] { 2, 1, 0, 0, 0, 0 }));
             Assert.Equal("", Db("SELECT RoomCardID FROM tb_Hosts WHERE ID=1074", ""));
-            Assert.Equal("0", Db("SELECT COUNT(*) FROM tb_HostRoomCard WHERE HostID=1074 AND OutCardTime IS NULL"));
+            Assert.Equal("0", Db("SELECT COUNT(*) FROM tb_HostRoomCard WHERE HostID=1074 AND OutCardTime IS NULL", "0"));
         }
 
         [Fact]
