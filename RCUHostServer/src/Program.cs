@@ -124,10 +124,8 @@ namespace RCUHostServer
             // The host id and room number of each host number, which the card and energy reports read.
             System.Action mappings = () =>
             {
-                var ids = host.LoadAllID_HostNumberMapping().SelectMany(m => new object[] { m.HostNumber, m.Id }).ToArray();
-                var rooms = host.LoadAll_RoomNumberMapping().SelectMany(m => new object[] { m.HostNumber, m.RoomNumber }).ToArray();
-                if (ids.Length > 0) CSRedisCacheHelper.HMSet(5, 60, CacheKey.HostId_HostNumber, ids);
-                if (rooms.Length > 0) CSRedisCacheHelper.HMSet(5, 60, CacheKey.RoomNumber_HostNumber, rooms);
+                CSRedisCacheHelper.HMSet(5, 60, CacheKey.HostId_HostNumber, host.LoadAllID_HostNumberMapping().SelectMany(m => new object[] { m.HostNumber, m.Id }).ToArray());
+                CSRedisCacheHelper.HMSet(5, 60, CacheKey.RoomNumber_HostNumber, host.LoadAll_RoomNumberMapping().SelectMany(m => new object[] { m.HostNumber, m.RoomNumber }).ToArray());
             };
             mappings();
             hs.Init();
