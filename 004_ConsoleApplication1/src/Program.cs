@@ -23,6 +23,7 @@ using System.Net.Sockets;
 using System.Security.Cryptography;
 using System.Text;
 using System.Threading;
+using System.Runtime.CompilerServices;
 using System.Threading.Tasks;
 using System.Security.Policy;
 using Common.helper;
@@ -220,10 +221,9 @@ namespace ConsoleApplication1
 
         public static void T_T()
         {
-            // The counter is reset to 0 only when it equals DefineLostPackage exactly, so it
+            // The counter is reset to 0 by the call whose increment reaches DefineLostPackage, so it
             // cycles from 1 up to that value.
-            Interlocked.Increment(ref CommonEntity.DataTongJi.RecordLostPackage);
-            if (CommonEntity.DataTongJi.RecordLostPackage == CommonEntity.DataTongJi.DefineLostPackage)
+            if (Interlocked.Increment(ref CommonEntity.DataTongJi.RecordLostPackage) == CommonEntity.DataTongJi.DefineLostPackage)
             {
                 Interlocked.Exchange(ref CommonEntity.DataTongJi.RecordLostPackage, 0);
 
@@ -434,7 +434,7 @@ namespace ConsoleApplication1
 
             var mm = da[0].Item1; // 获取队列名称
             //#--------------------消费之后，确认消费之后，为了防止收取消息未确认，可以标记这条消息为已收取已处理
-            lists.XAck(cc, gg, "1763536561353-0");
+            lists.XAck(cc, gg, da[0].Item2[0].id);
 
 
 
@@ -446,14 +446,14 @@ namespace ConsoleApplication1
 
             Console.ReadLine();
 
-            // 14876 is 0x3A1C and yields SEID 0, PacketType 3, S 3, PG 0, APPID 16 and
+            // 14876 is 0x3A1C and yields SEID 0, PacketType 1, S 3, PG 0, APPID 16 and
             // SequenceDataCount 28. The field comments number bits from the most significant end,
             // while the shifts count from the least significant end.
             ushort value = 14876;
 
             // 根据位结构体规则解包
             int SEID = value >> 15;                // 0位（1位）
-            int PacketType = (value >> 12) & 0x3;  // 1-2位（2位）
+            int PacketType = (value >> 13) & 0x3;  // 1-2位（2位）
             int S = (value >> 11) & 0x3;           // 3-4位（2位）
             int PG = (value >> 10) & 0x1;          // 5位（1位）
             int APPID = (value >> 5) & 0x1F;       // 6-10位（5位）
@@ -592,12 +592,11 @@ namespace ConsoleApplication1
             }
             else//查询结束时间小于查询开始时间，跨天的
             {
-                // This branch is the window that crosses midnight. Current must be at or after
-                // today's start time and before 23:59:59 today, so only the part of the window on
-                // the current date can return true.
+                // This branch is the window that crosses midnight: current is in it from today's
+                // start time to the end of the day, or from midnight up to today's end time.
                 DateTime current = DateTime.Now;
                 //#现在时间>= 开始时间&& 开始时间/结束时间<= 明天23:59:59
-                if (current < new DateTime(year, month, day, 23, 59, 59) && current >= now && current <= todayEnd.AddDays(1))
+                if ((current < new DateTime(year, month, day, 23, 59, 59) && current >= now) || current <= todayEnd)
                 {
                     return true;
                 }
@@ -667,22 +666,21 @@ namespace ConsoleApplication1
 
     public static class StreamReaderPool
     {
-        private static readonly ConcurrentDictionary<int, Lazy<BinaryReader>> _readers =
-            new ConcurrentDictionary<int, Lazy<BinaryReader>>();
+        private static readonly ConditionalWeakTable<byte[], Lazy<BinaryReader>> _readers =
+            new ConditionalWeakTable<byte[], Lazy<BinaryReader>>();
 
         /// <summary>
-        /// Readers are cached by array length only. Every later call with an array of that length
-        /// gets the same shared reader, over whichever array of that length came first. Callers
-        /// must not dispose it.
+        /// Readers are cached by array, for as long as the array lives. Every later call with the
+        /// same array gets the same shared reader. Callers must not dispose it.
         /// </summary>
         public static BinaryReader GetReader(byte[] data)
         {
-            // The Lazy wrapper makes sure only one reader is ever built per length, even if
-            // GetOrAdd runs the factory twice under contention.
-            var lazyReader = _readers.GetOrAdd(data.Length, length =>
+            // The Lazy wrapper makes sure only one reader is ever built per array, even if
+            // GetValue runs the factory twice under contention.
+            var lazyReader = _readers.GetValue(data, array =>
                 new Lazy<BinaryReader>(() =>
                 {
-                    var stream = new MemoryStream(data, 0, length);
+                    var stream = new MemoryStream(array, 0, array.Length);
                     return new BinaryReader(stream);
                 }, LazyThreadSafetyMode.ExecutionAndPublication));
             var reader = lazyReader.Value;

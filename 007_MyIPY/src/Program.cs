@@ -11,9 +11,8 @@ namespace MyIPY
         static void Main(string[] args)
         {
             ScriptRuntime runtime = Python.CreateRuntime();
-            // Written relative to the working directory but loaded from the base directory, so
-            // both must match and the script folder must already exist.
-            System.IO.File.WriteAllText("script/1.py","A=[1,2,3,4]",Encoding.UTF8);
+            // Written to and loaded from the base directory, whose script folder must already exist.
+            System.IO.File.WriteAllText(System.AppDomain.CurrentDomain.BaseDirectory + "script/1.py","A=[1,2,3,4]",Encoding.UTF8);
             dynamic _IronPythonScript = runtime.UseFile(System.AppDomain.CurrentDomain.BaseDirectory + "script/1.py");
             dynamic ddd = _IronPythonScript.A;
             for (int i = 0; i < 200000; i++)

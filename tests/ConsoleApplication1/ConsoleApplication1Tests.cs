@@ -34,7 +34,15 @@ namespace Tests
             }
             Assert.False(File.Exists(Path.Combine(dir, "1.txt")));
             Assert.Equal("{\"next\":1}", File.ReadAllText(Path.Combine(dir, "2.txt")));
+            Assert.Equal(0, Common.CSRedisCacheHelper.redis.XPending("key_Issues457", "group_Issues457").count);
             Directory.Delete(dir, true);
+        }
+
+        [Fact]
+        public void StreamReaderPoolReadsTheArrayItIsGiven()
+        {
+            ConsoleApplication1.StreamReaderPool.GetReader(new byte[] { 1, 2 });
+            Assert.Equal(3, ConsoleApplication1.StreamReaderPool.GetReader(new byte[] { 3, 4 }).ReadByte());
         }
     }
 }
