@@ -52,7 +52,7 @@ namespace RCUHost.Implement
           
         public void Send_Repeat(string PrefixKey, Host host, IList<Device> devices)
         {
-            // Any exception from building, caching or sending is swallowed, and the caller gets no
+            // Any exception from building, caching or sending is logged, and the caller gets no
             // sign of failure.
             try
             {
@@ -82,8 +82,9 @@ namespace RCUHost.Implement
                 }
                 SendAndPushCommandQueue(sendData, host.HostNumber, host.MAC);
             }
-            catch (Exception)
+            catch (Exception ex)
             {
+                logger.Error("重复发送设备控制命令失败：" + ex.ToString());
             }
         }
 

@@ -167,8 +167,8 @@ namespace RCUHost.Implement
                 {
                     frameNo++;
                 }
+                return frameNo;
             }
-            return frameNo;
         }
         private void hostServer_BeforeStart(object sender, EventArgs e)
         {

@@ -227,7 +227,7 @@ namespace RCUHost.Implement
                         Tuple<Host, string> ccc = new Tuple<Host, string>(host, rcu.ConfigVersion);
 
                             // Runs detached. Host and version are passed as state, and exceptions
-                            // raised inside are not caught by the catch below.
+                            // raised inside are logged, not caught by the catch below.
                             Task.Factory.StartNew(State =>
                             {
                                 Tuple<Host, string> kvp = (Tuple<Host, string>)State;
@@ -238,7 +238,7 @@ namespace RCUHost.Implement
                                 brdata.ConfiguraVersion = tmpVersion;
 
                                 UploadCurrentVersionReceiver.UP_Grade_Json(kvp.Item1, brdata);
-                            }, ccc);
+                            }, ccc).ContinueWith(t => logger.Error("设置客户端版本失败：" + t.Exception.ToString()), TaskContinuationOptions.OnlyOnFaulted);
 
                         #endregion
                         rcu.RoomStatusID = roomstatusid;

@@ -235,6 +235,7 @@ namespace RCUHost.Implement
             }
             catch (Exception ex)
             {
+                logger.Error("MQTT连接失败：" + ex.Message);
             }
         }
         /// <summary>
@@ -326,13 +327,8 @@ namespace RCUHost.Implement
                 DataTongJi.TotalCount.TryGetValue(totalcount, out sd);
                 if (sd != null)
                 {
-                    sd.Count = sd.Count + 1;
-                    long fenleinum1 = 0;
-                    sd.FenLei.TryGetValue(idX, out fenleinum1);
-                    fenleinum1 = fenleinum1 + 1;
-                    long x1 = 0;
-                    sd.FenLei.TryRemove(idX, out x1);
-                    sd.FenLei.TryAdd(idX, fenleinum1);
+                    lock (sd) { sd.Count = sd.Count + 1; }
+                    sd.FenLei.AddOrUpdate(idX, 1, (k, v) => v + 1);
                 }
                 else
                 {
@@ -606,16 +602,8 @@ namespace RCUHost.Implement
             if (sd != null)
             {
                 var fq = sd.FenLei;
-                sd.Count = sd.Count + 1;
-                long sd1 = 0;
-                if (fq.TryGetValue(hotelCode, out sd1))
-                {
-                    fq[hotelCode] = fq[hotelCode] + 1;
-                }
-                else
-                {
-                    fq.TryAdd(hotelCode, 1);
-                }
+                lock (sd) { sd.Count = sd.Count + 1; }
+                fq.AddOrUpdate(hotelCode, 1, (k, v) => v + 1);
             }
             else
             {
@@ -1237,7 +1225,7 @@ namespace RCUHost.Implement
             #endregion
 
 
-            if (cmdType != (int)CommandType.HeartBeat || cmdType != 3)
+            if (cmdType != (int)CommandType.HeartBeat && cmdType != 3)
             {
                 if (DataTongJi.DefineLostPackage != 0)
                 {
@@ -1252,14 +1240,7 @@ namespace RCUHost.Implement
                         {
                             var fq = sd.FenLei;
                             sd.Count = sd.Count + 1;
-                            long sd1 = 0;
-                            if (fq.TryGetValue(hotelCode, out sd1))
-                            {
-                                sd1 = sd1 + 1;
-                            }
-                            long sd2 = 0;
-                            fq.TryRemove(hotelCode, out sd2);
-                            fq.TryAdd(hotelCode, sd1);
+                            fq.AddOrUpdate(hotelCode, 1, (k, n) => n + 1);
                         }
                         else
                         {
@@ -1859,10 +1840,16 @@ namespace RCUHost.Implement
         private void RemoveCommandData(IEnumerable<CommandData> commands)
         {
             CommandData commandData;
+            var others = new List<CommandData>();
             foreach (var command in commands)
             {
-                commandQueue.TryTake(out commandData);
+                // Takes items until the matching one; the others go back into the bag.
+                while (commandQueue.TryTake(out commandData) && commandData != command)
+                {
+                    others.Add(commandData);
+                }
             }
+            others.ForEach(commandQueue.Add);
         }
 
         public void Start_AirConditionMisson()

@@ -1175,7 +1175,7 @@ namespace RCUHost.Implement
                             // history row with status 2. Status 1 records a history row with
                             // status 1. Status 2 only updates the modal row. Any other status
                             // writes nothing to the repository. Failures to save history rows are
-                            // ignored.
+                            // logged.
                             switch (OnoffType)
                             {
                                 case 0:
@@ -1210,8 +1210,9 @@ namespace RCUHost.Implement
                                         {
                                             HostModalRecordRepository.Save(hmr);
                                         }
-                                        catch (Exception)
+                                        catch (Exception ex1)
                                         {
+                                            logger.Error("保存设备使用记录失败：" + ex1.ToString());
                                         }
                                     }
 
@@ -1245,8 +1246,9 @@ namespace RCUHost.Implement
                                         {
                                             HostModalRecordRepository.Save(hmr);
                                         }
-                                        catch (Exception)
+                                        catch (Exception ex1)
                                         {
+                                            logger.Error("保存设备使用记录失败：" + ex1.ToString());
                                         }
                                     }
 
@@ -1560,6 +1562,7 @@ namespace RCUHost.Implement
                         fault1.Abnormal5Date = nowTime;
                         break;
                     default:
+                        isCreate = false;
                         continue;
                 }
 

@@ -1261,7 +1261,7 @@ namespace RCUHost.Implement
                                                                     CommonEntity.WelcomeAction wa = new CommonEntity.WelcomeAction();
                                                                     wa.VoiceDeviceClass = "天猫";
                                                                     wa.CUID = id;
-                                                                    wa.CommandType = "欢送词";
+                                                                    wa.CommandType = "欢迎词";
 
                                                                     log.ActionData = new HttpActionData() { RequestData = JsonConvert.SerializeObject(wa) };
 
@@ -2025,7 +2025,7 @@ namespace RCUHost.Implement
                         {
                             // op 0 and op 1 each add a HostModalRecord for modals with
                             // ActiveIndicator, marking the end or the start of use. op 2 only
-                            // updates the row. Failures to save a record are ignored.
+                            // updates the row. Failures to save a record are logged.
                             switch (op)
                             {
                                 case 0:
@@ -2065,6 +2065,7 @@ namespace RCUHost.Implement
                                             }
                                             catch (Exception ex1)
                                             {
+                                                logger.Error("保存设备使用记录失败：" + ex1.ToString());
                                             }
                                         }
                                         break;
@@ -2100,7 +2101,7 @@ namespace RCUHost.Implement
                                             }
                                             catch (Exception ex1)
                                             {
-
+                                                logger.Error("保存设备使用记录失败：" + ex1.ToString());
                                             }
                                         }
                                         break;
@@ -2453,6 +2454,7 @@ namespace RCUHost.Implement
                         break;
                     default:
                         // Types outside 1-5 are not stored, recorded or pushed.
+                        IsNeedInsert = false;
                         continue;
                 }
 

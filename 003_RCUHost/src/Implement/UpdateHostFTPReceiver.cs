@@ -202,8 +202,8 @@ namespace RCUHost.Implement
                 ms.Write(new byte[]{fileType}, 0, 1);//文件类型
                 // Only the low byte of each length goes on the wire, so user name, password and
                 // file name lengths above 255 wrap.
-                ms.Write(BitConverter.GetBytes(FTPName.Length), 0, 1);//FTP用户名长度   
-                ms.Write(BitConverter.GetBytes(FTPPassword.Length), 0, 1);//FTP密码长度
+                ms.Write(BitConverter.GetBytes(userNameByte.Length), 0, 1);//FTP用户名长度   
+                ms.Write(BitConverter.GetBytes(passwordByte.Length), 0, 1);//FTP密码长度
                 ms.Write(BitConverter.GetBytes(Tools.GetLength(fileName)), 0, 1);//FTP升级包文件名长度
                 ms.Write(userNameByte, 0, userNameByte.Length);//用户名
                 ms.Write(passwordByte, 0, passwordByte.Length);//密码

@@ -144,7 +144,7 @@ namespace RCUHost.Implement
             if (data != null)
             {
                 // The reply is handled on a thread-pool task, and Process returns without waiting
-                // for it.
+                // for it. A failure inside it is logged.
                 Task.Factory.StartNew((State) =>
                 {
                     Tuple<ReceiverContext, UpdateHostPacketReply?> context1 = State as Tuple<ReceiverContext, UpdateHostPacketReply?>;
@@ -223,7 +223,7 @@ namespace RCUHost.Implement
                     UploadCurrentVersionReceiver.UP_Grade_Json(worker.Host, BarData);
                     hostUpdateStatus.UpdatedTime = DateTime.Now;
                     HostUpdateStatusRepository.SaveOrUpdate(hostUpdateStatus);
-                }, lstPackageData);
+                }, lstPackageData).ContinueWith(t => logger.Error("处理升级回复失败：" + t.Exception.ToString()), TaskContinuationOptions.OnlyOnFaulted);
             }
         }
 

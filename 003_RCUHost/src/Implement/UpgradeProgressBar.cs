@@ -133,7 +133,8 @@ namespace RCUHost.Implement
             double d2 = (double)intFileCurrentNumber;
 
             // Example: block 37 of 200 gives 18.5, and Math.Round rounds to the even 18, so "18%".
-            double result = (d2 / d1) * 100;
+            // A total of 0 blocks gives "0%".
+            double result = d1 == 0 ? 0 : (d2 / d1) * 100;
             int lng = (int)Math.Round(result);
             barData.BaiFenBi = lng.ToString() +"%";
 

@@ -12,6 +12,8 @@ namespace RCUHost.Implement
 {
    public class UploadCurrentVersionReceiver: GenericReceiverBase
    {
+	   private static ILog logger = LogManager.GetLogger(typeof(UploadCurrentVersionReceiver));
+
 	   private IHostRepository m_hostRepository;
 	   public IHostRepository HostRepository
 	   {
@@ -81,6 +83,12 @@ namespace RCUHost.Implement
 					result2.ConfiguraVersion = bbb.ConfiguraVersion;
 					result2.FileBlockTotalCount = bbb.FileBlockTotalCount;
 					result2.FileCurrentNumber = bbb.FileCurrentNumber;
+					// Only progress reports carry a file type; they bring the file name with it.
+					if (!string.IsNullOrEmpty(bbb.UpgradeFileType))
+					{
+						result2.FileName = bbb.FileName;
+						result2.UpgradeFileType = bbb.UpgradeFileType;
+					}
 					CSRedisCacheHelper.Set(cacheKey, result2);
 
 				}
@@ -104,9 +112,9 @@ namespace RCUHost.Implement
 				{
 				});
 			}
-			catch (Exception)
+			catch (Exception ex)
 			{
-				
+				logger.Error("升级进度更新失败：" + ex.ToString());
 			}
 		}
 

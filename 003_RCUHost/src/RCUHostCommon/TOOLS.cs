@@ -22,16 +22,8 @@ namespace RCUHost.RCUHostCommon
             if (count != null)
             {
                 var ConPool = count.FenLei;
-                count.Count = count.Count + 1;
-                long  orderTimes = 0;
-                if (ConPool.TryGetValue(hotelCode, out orderTimes))
-                {
-                    ConPool[hotelCode] = ConPool[hotelCode] + 1;
-                }
-                else
-                {
-                    ConPool.TryAdd(hotelCode, 1);
-                }
+                lock (count) { count.Count = count.Count + 1; }
+                ConPool.AddOrUpdate(hotelCode, 1, (k, v) => v + 1);
             }
             else
             {
@@ -42,7 +34,11 @@ namespace RCUHost.RCUHostCommon
                 var ConPool1 = new ConcurrentDictionary<string, long>();
                 ConPool1.TryAdd(hotelCode, 1);
                 obj.FenLei = ConPool1;
-                DataTongJi.TotalCount.TryAdd(key, obj);
+                // Another thread may have added the entry meanwhile; count into that one.
+                if (!DataTongJi.TotalCount.TryAdd(key, obj))
+                {
+                    LanJieData(Key11, hotelCode);
+                }
             }
         }
     
