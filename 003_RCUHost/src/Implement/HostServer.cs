@@ -1225,7 +1225,7 @@ namespace RCUHost.Implement
             #endregion
 
 
-            if (cmdType != (int)CommandType.HeartBeat && cmdType != 3)
+            if (cmdType != (int)CommandType.HeartBeat || cmdType != 3)
             {
                 if (DataTongJi.DefineLostPackage != 0)
                 {
