@@ -103,7 +103,10 @@ namespace CommonEntity
 
                     string key = CacheKey.FCSToken;
 
-                    CSRedisCacheHelper.Set_Partition<FCS_ReturnInfo>(key, returnInfo, 1);
+                    if (returnInfo != null && returnInfo.data != null)
+                    {
+                        CSRedisCacheHelper.Set_Partition<FCS_ReturnInfo>(key, returnInfo, 1);
+                    }
 
                 }
             }
@@ -124,7 +127,7 @@ namespace CommonEntity
         /// <param name="UserName"></param>
         /// <param name="PassWord"></param>
         /// <param name="PropertyID"></param>
-        public static void JobRequest(string AccessToken, string location_uuid, string item_uuid, string FCSLoginUrl, string UserName, string PassWord, string PropertyID, string code, string roomno, string remarkdata, string itemclass)
+        public static void JobRequest(string AccessToken, string location_uuid, string item_uuid, string FCSLoginUrl, string UserName, string PassWord, string PropertyID, string code, string roomno, string remarkdata, string itemclass, int count = 0)
         {
             if(string.IsNullOrEmpty(item_uuid))
             {
@@ -180,43 +183,55 @@ namespace CommonEntity
                 }
                 else
                 {
-                    var json = JObject.Parse(result);
-                    JToken jtoken = json.SelectToken("error");
-                    if (null != jtoken)
+                    try
                     {
-
-                        //返回错误，重新登陆。
-                        RR.Login(FCSLoginUrl, UserName, PassWord, code, roomno);
-                    }
-                    else
-                    {
-                        //如果是保洁，记录
-                        if (itemclass.Equals("Clean"))
+                        var json = JObject.Parse(result);
+                        JToken jtoken = json.SelectToken("error");
+                        if (null != jtoken)
                         {
-                            logger.Error("写入订单" + result);
-                            FCS_Response response1 = JsonConvert.DeserializeObject<FCS_Response>(result);
-                            var dataitem = response1.data.FirstOrDefault();
-                            if (dataitem != null)
-                            {
-                                var job_uuid = dataitem.job_uuid;
-                                //记录
-                                string infostr = JsonConvert.SerializeObject(new FCS_OrderData
-                                {
-                                    OrderUUID = job_uuid,
-                                    PropertyID = PropertyID,
-                                    ItemType = "Clean",
-                                    OrderNo = dataitem.job_no,
-                                    ItemUUID = item_uuid,
-                                    LocationUUID = location_uuid,
-                                    HotelCode = code,
-                                    RoomNUMBER = roomno
-                                });
-                                CSRedisCacheHelper.HMSet(3, 1440, CacheKey.FCSOrder, new object[] { infostr });
-                                logger.Error("记录入循环:" + job_uuid);
 
-                                CSRedisCacheHelper.Set_PartitionWithTime<string>(CacheKey.FCSRoom_Mapping_Order + "_" + location_uuid, job_uuid, 1440, 3);
+                            //返回错误，重新登陆，再推送一次。
+                            RR.Login(FCSLoginUrl, UserName, PassWord, code, roomno);
+                            FCS_ReturnInfo PP_result = CSRedisCacheHelper.Get_Partition<FCS_ReturnInfo>(CacheKey.FCSToken, 1);
+                            if (count == 0 && PP_result != null)
+                            {
+                                RR.JobRequest(PP_result.data.access_token, location_uuid, item_uuid, FCSLoginUrl, UserName, PassWord, PropertyID, code, roomno, remarkdata, itemclass, 1);
                             }
                         }
+                        else
+                        {
+                            //如果是保洁，记录
+                            if (itemclass.Equals("Clean"))
+                            {
+                                logger.Error("写入订单" + result);
+                                FCS_Response response1 = JsonConvert.DeserializeObject<FCS_Response>(result);
+                                var dataitem = response1.data.FirstOrDefault();
+                                if (dataitem != null)
+                                {
+                                    var job_uuid = dataitem.job_uuid;
+                                    //记录
+                                    string infostr = JsonConvert.SerializeObject(new FCS_OrderData
+                                    {
+                                        OrderUUID = job_uuid,
+                                        PropertyID = PropertyID,
+                                        ItemType = "Clean",
+                                        OrderNo = dataitem.job_no,
+                                        ItemUUID = item_uuid,
+                                        LocationUUID = location_uuid,
+                                        HotelCode = code,
+                                        RoomNUMBER = roomno
+                                    });
+                                    CSRedisCacheHelper.HMSet(3, 1440, CacheKey.FCSOrder, new object[] { infostr });
+                                    logger.Error("记录入循环:" + job_uuid);
+
+                                    CSRedisCacheHelper.Set_PartitionWithTime<string>(CacheKey.FCSRoom_Mapping_Order + "_" + location_uuid, job_uuid, 1440, 3);
+                                }
+                            }
+                        }
+                    }
+                    catch (Exception ex)
+                    {
+                        logger.Error("FCS JobRequest Error: " + ex.Message);
                     }
                 }
             });
@@ -244,11 +259,11 @@ namespace CommonEntity
                     if (PP_result == null)
                     {
                         logger.Error("FCS login");
-                        //重新登陆
+                        //重新登陆，再推送
                         RR.Login(LoginUrl, UserName, PassWord, code, roomno);
-
+                        PP_result = CSRedisCacheHelper.Get_Partition<FCS_ReturnInfo>(key, 1);
                     }
-                    else
+                    if (PP_result != null)
                     {
                         //调用推送
 
@@ -359,11 +374,11 @@ namespace CommonEntity
                     if (PP_result == null)
                     {
                         logger.Error("FCS login");
-                        //重新登陆
+                        //重新登陆，再推送
                         RR.Login(LoginUrl, UserName, PassWord, code, roomno);
-
+                        PP_result = CSRedisCacheHelper.Get_Partition<FCS_ReturnInfo>(key, 1);
                     }
-                    else
+                    if (PP_result != null)
                     {
                         //调用推送
 

@@ -1,5 +1,10 @@
 using System;
 using System.Collections.Concurrent;
+using System.IO;
+using System.Linq;
+using System.Net;
+using System.Net.Sockets;
+using System.Text;
 using System.Threading;
 using Common;
 using CommonEntity;
@@ -39,6 +44,33 @@ namespace Tests
             return null;
         }
 
+        /// <summary>A partner service on a free port, for answers the stand-in never gives: it records each request and answers answer(path).</summary>
+        static HttpListener Partner(Func<string, string> answer, ConcurrentQueue<Request> got, out string url)
+        {
+            var tcp = new TcpListener(IPAddress.Loopback, 0);
+            tcp.Start();
+            url = "http://127.0.0.1:" + ((IPEndPoint)tcp.LocalEndpoint).Port + "/";
+            tcp.Stop();
+            var l = new HttpListener();
+            l.Prefixes.Add(url);
+            l.Start();
+            new Thread(() =>
+            {
+                try
+                {
+                    for (var c = l.GetContext(); ; c = l.GetContext())
+                    {
+                        got.Enqueue(new Request { Path = c.Request.Url.PathAndQuery, Body = new StreamReader(c.Request.InputStream).ReadToEnd() });
+                        byte[] b = Encoding.UTF8.GetBytes(answer(c.Request.Url.PathAndQuery));
+                        c.Response.OutputStream.Write(b, 0, b.Length);
+                        c.Response.Close();
+                    }
+                }
+                catch (Exception) { } // closed by the test
+            }) { IsBackground = true }.Start();
+            return l;
+        }
+
         [Fact]
         public void TclSceneTriggerFetchesTokenThenPosts()
         {
@@ -48,6 +80,27 @@ namespace Tests
             Assert.NotNull(http.WaitFor(r => r.Path.StartsWith("/tcl/oauth/token"), 1));
             Assert.NotNull(http.WaitFor(r => r.Path == "/tcl/open/countercontrol/scene_trigger" && r.Body.Contains(cuid), 1));
             Assert.False(string.IsNullOrEmpty(CSRedisCacheHelper.Get_Partition<TCLToken>(CacheKey.TCLToken, 1).data.access_token));
+        }
+
+        [Fact]
+        public void TclTokenErrorIsNotCachedSoTheNextSendFetchesAgain()
+        {
+            string url, old = TCLCommon.TCLLoginUrl;
+            var tcl = Partner(p => "{\"errno\":40001,\"errmsg\":\"invalid app_secret\"}", new ConcurrentQueue<Request>(), out url);
+            try
+            {
+                CSRedisCacheHelper.Del_Partition(CacheKey.TCLToken, 1);
+                TCLCommon.TCLLoginUrl = url;
+                TCLCommon.GetTCLTV_Token();
+            }
+            finally
+            {
+                TCLCommon.TCLLoginUrl = old;
+                tcl.Close();
+            }
+            string cuid = Id();
+            TCLCommon.SendData("1001", "801", cuid, "bot", "SLEEP");
+            Assert.NotNull(http.WaitFor(r => r.Path == "/tcl/open/countercontrol/scene_trigger" && r.Body.Contains(cuid), 1));
         }
 
         [Fact]
@@ -82,6 +135,65 @@ namespace Tests
             Assert.NotNull(job);
             RR.FCS_CancelOrderJob(loc, "prop", Fcs, "u", "p", "1001", "801", job);
             Assert.NotNull(http.WaitFor(r => r.Path.EndsWith("/job/order/" + job + "/cancelled")));
+        }
+
+        [Fact]
+        public void FcsJobAndCancelLogInThenSendWhenNoTokenIsCached()
+        {
+            string loc = Id(), job = Id();
+            CSRedisCacheHelper.Del_Partition(CacheKey.FCSToken, 1);
+            RR.FCS_PushData("item", loc, "prop", Fcs, "u", "p", "1001", "801");
+            Assert.NotNull(http.WaitFor(r => r.Path.EndsWith("/api-secure/job/request") && r.Body.Contains(loc)));
+            CSRedisCacheHelper.Del_Partition(CacheKey.FCSToken, 1);
+            RR.FCS_CancelOrderJob(loc, "prop", Fcs, "u", "p", "1001", "801", job);
+            Assert.NotNull(http.WaitFor(r => r.Path.EndsWith("/job/order/" + job + "/cancelled")));
+        }
+
+        [Fact]
+        public void FcsRejectedJobIsSentAgainAfterLogin()
+        {
+            var got = new ConcurrentQueue<Request>();
+            Func<int> jobs = () => got.Count(r => r.Path.EndsWith("/api-secure/job/request"));
+            string url, loc = Id();
+            var fcs = Partner(p => p.EndsWith("/authenticate") ? "{\"success\":1,\"data\":{\"access_token\":\"new\"}}"
+                : jobs() == 1 ? "{\"error\":\"token expired\"}" : "{\"success\":1,\"data\":[]}", got, out url);
+            try
+            {
+                CSRedisCacheHelper.Set_Partition(CacheKey.FCSToken, new FCS_ReturnInfo { success = 1, data = new FCS_ReturnData { access_token = "old" } }, 1);
+                RR.FCS_PushData("item", loc, "prop", url, "u", "p", "1001", "801");
+                Assert.True(Poll(() => jobs() == 2));
+                Assert.Contains(loc, got.Last().Body);
+            }
+            finally
+            {
+                fcs.Close();
+            }
+        }
+
+        [Fact]
+        public void FcsGatewayErrorPageIsLoggedOnce()
+        {
+            var got = new ConcurrentQueue<Request>();
+            var logs = new ConcurrentQueue<string>();
+            string url, room = Id();
+            var fcs = Partner(p => "<html><body>502 Bad Gateway</body></html>", got, out url);
+            try
+            {
+                CSRedisCacheHelper.Set_Partition(CacheKey.FCSToken, new FCS_ReturnInfo { success = 1, data = new FCS_ReturnData { access_token = "t" } }, 1);
+                using (CSRedisCacheHelper.redis.Subscribe((CacheKey.InvokeHttpInterface, m => { if (m.Body.Contains(room)) logs.Enqueue(m.Body); })))
+                {
+                    Thread.Sleep(500);
+                    RR.FCS_PushData("item", Id(), "prop", url, "u", "p", "1001", room);
+                    Assert.True(Poll(() => logs.Count >= 2));
+                    Thread.Sleep(1000);
+                }
+                Assert.Equal(2, logs.Count); // the request and the one answer
+                Assert.Contains("502 Bad Gateway", logs.Last());
+            }
+            finally
+            {
+                fcs.Close();
+            }
         }
 
         [Fact]
@@ -140,6 +252,16 @@ namespace Tests
             Assert.True(SignKeyCommon.TokenValidate(tokens.accessToken, out data, out code, out msg));
             Assert.Equal("alice", data.username);
             Assert.Equal(200, code);
+        }
+
+        [Fact]
+        public void JwtWronglySignedTokenIsIllegal()
+        {
+            var tokens = (TokenData)SignKeyCommon.GetTokenData("alice").data;
+            string token = tokens.accessToken.Substring(0, tokens.accessToken.LastIndexOf('.')) + tokens.refreshToken.Substring(tokens.refreshToken.LastIndexOf('.'));
+            JWTData data; int code; string msg;
+            Assert.False(SignKeyCommon.TokenValidate(token, out data, out code, out msg));
+            Assert.Equal((int)EnumInfo.super_token_error, code);
         }
 
         [Fact]
