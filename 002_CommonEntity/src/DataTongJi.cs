@@ -201,18 +201,10 @@ namespace CommonEntity
                 // The key is the module name, then date and hour without zero padding, so hour 9
                 // gives "#9". Each hour starts a fresh key, giving a count per module per hour.
                 var key = $"{ModuleName}{year}-{month}-{day}#{hour}";
-                var NumTimes = CSRedisCacheHelper.Get_Partition<long>(key, 1);
-                // Partition 1 is used for both read and write. A read of zero means this hour has
-                // no count yet, so the counter starts at 1.
-                if (NumTimes == 0)//当前小时没有统计到，分区为1还没有统计过数
-                {
-                    CSRedisCacheHelper.Set_PartitionWithTime<long>(key, 1, 120, 1);
-                    return;
-                }
-                else
-                {
-                    CSRedisCacheHelper.Set_PartitionWithTime<long>(key, ++NumTimes, 120, 1);
-                }
+                // Partition 1. The increment is atomic, so calls at the same time each count; a
+                // missing key (this hour has no count yet) starts at 1.
+                CSRedisCacheHelper.redis1.IncrBy(key);
+                CSRedisCacheHelper.redis1.Expire(key, 120 * 60);
             }
             catch (Exception)
             {

@@ -11,7 +11,8 @@ namespace CommonEntity
 {
     public class HiWei
     {
-        public static string BaseUrl = "tvos.hw-iot.com.cn";
+        public static string BaseUrl = "https://tvos.hw-iot.com.cn";
+        private static ILog logger = LogManager.GetLogger(typeof(HiWei));
 
         /// <summary>
         /// Posts a User as a JSON body to the authenticate endpoint.
@@ -36,8 +37,9 @@ namespace CommonEntity
                     //请求成功
                 }
             }
-            catch (System.Exception)
+            catch (System.Exception ex)
             {
+                logger.Error("HiWei Login Error" + ex.Message);
             }
         }
 

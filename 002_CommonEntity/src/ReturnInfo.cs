@@ -99,8 +99,16 @@ namespace CommonEntity
             var secretKey = System.Text.Encoding.UTF8.GetBytes(SignKeyCommon.TeltaFen_JWTKey);
 
             // Only exp is compared after decoding. aud, nbf and jti are not read, so an access
-            // token and a refresh token are treated alike.
-            JWTData jwtdata = Jose.JWT.Decode<JWTData>(retoken, secretKey, Jose.JwsAlgorithm.HS256);
+            // token and a refresh token are treated alike. A malformed or wrongly signed token
+            // leaves jwtdata null.
+            JWTData jwtdata = null;
+            try
+            {
+                jwtdata = Jose.JWT.Decode<JWTData>(retoken, secretKey, Jose.JwsAlgorithm.HS256);
+            }
+            catch (Exception)
+            {
+            }
 
             if (jwtdata != null)
             {

@@ -31,7 +31,11 @@ namespace CommonEntity
                 string TCLCache = CacheKey.TCLToken;
                 // The whole TCLToken envelope is cached in partition 1 under CacheKey.TCLToken.
                 // SendData reads the same key and partition, so both must change together.
-                CSRedisCacheHelper.Set_Partition(TCLCache, Model_TCL, 1);
+                // An error answer carries no data and is not cached, so the next send fetches again.
+                if (Model_TCL != null && Model_TCL.data != null)
+                {
+                    CSRedisCacheHelper.Set_Partition(TCLCache, Model_TCL, 1);
+                }
             }
             catch (Exception ex)
             {
@@ -58,9 +62,8 @@ namespace CommonEntity
                 //TCL 客房播报
 
                 Dictionary<string, string> dictionary = new Dictionary<string, string>();
-                // This dictionary only feeds the logged RequestCmd. It stores roomnum as cuid,
-                // while the body actually sent uses the CUID argument.
-                dictionary.Add("cuid", roomnum);
+                // This dictionary only feeds the logged RequestCmd, with the cuid actually sent.
+                dictionary.Add("cuid", CUID);
                 dictionary.Add("sceneCode", sceneCode);
                 dictionary.Add("botId", skillid);
                 logger.Error("TCL send data");
