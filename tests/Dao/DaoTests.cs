@@ -152,6 +152,26 @@ namespace Tests
         }
 
         [Fact]
+        public void FaultPageAndStatistics()
+        {
+            int hotelID = NewHotelID();
+            var group = new Group { HotelID = hotelID };
+            Repo<GroupRepository>().Save(group);
+            var host = NewHost();
+            Sql("UPDATE tb_Hosts SET HotelID=?, GroupID=? WHERE ID=?", hotelID, group.ID, host.ID);
+            var faults = Repo<HostFaultsRepository>();
+            faults.Save(new HostFaults { HostID = host.ID, Address = "001", AbnormalStatus = 1, StatusDate = DateTime.Now, ElectricQtyDate = DateTime.Now, Abnormal3Date = DateTime.Now, Abnormal4Date = DateTime.Now, Abnormal5Date = DateTime.Now });
+            long total;
+            Assert.Equal("001", faults.LoadAllByPage(out total, 1, 10, "asc", "Address", hotelID).Single().Address);
+            Assert.Equal(1, total);
+
+            // Offline rooms of the given groups; none for a user without groups or a type with no statistic.
+            Assert.Equal(host.RoomNumber, faults.LoadCurrentHostFaultStatistics(hotelID, new[] { group.ID }, 1).Single()[0]);
+            Assert.Empty(faults.LoadCurrentHostFaultStatistics(hotelID, new int[0], 1));
+            Assert.Empty(faults.LoadCurrentHostFaultStatistics(hotelID, new[] { group.ID }, 3));
+        }
+
+        [Fact]
         public void ModalRecords()
         {
             var host = NewHost();
@@ -309,10 +329,17 @@ namespace Tests
                 session.Flush();
             }
             string account = U();
-            users.Save(new SysUsers { Account = account, Role = role });
-            users.Save(new SysUsers { Account = account, Role = role, IsDeleted = true });
+            int hotelID = NewHotelID();
+            var group = new Group { HotelID = hotelID };
+            Repo<GroupRepository>().Save(group);
+            users.Save(new SysUsers { Account = account, Role = role, HotelID = hotelID, Group = group });
+            users.Save(new SysUsers { Account = account, Role = role, HotelID = hotelID, Group = group, IsDeleted = true });
             Assert.False(users.Get(account).IsDeleted);
             Assert.Single(users.GetByRole(role.ID));
+            // Type 1: the staff of one hotel's group.
+            long total;
+            Assert.Single(users.LoadAllByPage(out total, 1, 10, "asc", "Account", 1, group.ID, hotelID));
+            Assert.Equal(1, total);
         }
 
         [Fact]
@@ -320,6 +347,7 @@ namespace Tests
         {
             int hotelID = NewHotelID();
             var groups = Repo<GroupRepository>();
+            Assert.Empty(groups.GetGroupList(hotelID));
             var root = new Group { HotelID = hotelID };
             groups.Save(root);
             var child = new Group { HotelID = hotelID, Parent = root, Sort = 1 };

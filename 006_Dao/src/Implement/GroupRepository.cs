@@ -43,9 +43,13 @@ namespace Dao.Implement
             {
                 return list;
             }
-            // The first group found for the hotel is used as the root. An empty result makes
-            // groups[0] throw.
-            IList<Group> groups = LoadAll().Where(r => r.HotelID == hotelID).ToList();
+            // The hotel's group without a parent is the root. A hotel without groups gets an
+            // empty list.
+            IList<Group> groups = LoadAll().Where(r => r.HotelID == hotelID && r.Parent == null).ToList();
+            if (groups.Count == 0)
+            {
+                return list;
+            }
             list.Add(groups[0]);
             IList<Group> subList = LoadAll().Where(r => r.Parent == groups[0]).OrderBy(o => o.Sort).ToList();
             foreach (Group temp in subList)

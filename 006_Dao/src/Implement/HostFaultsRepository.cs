@@ -15,7 +15,7 @@ namespace Dao.Implement
         //根据酒店ID查找主机表
         public IQueryable<HostFaults> LoadAllByPage(out long total, int page, int rows, string order, string sort, int hotelID)
         {
-            var temp = LoadAll().Where(r => r.HostID == hotelID);
+            var temp = LoadAll().Where(r => Session.Query<Host>().Any(h => h.ID == r.HostID && h.SysHotel.ID == hotelID));
             total = temp.LongCount();
             temp = temp.OrderBy(sort + " " + order);
             temp = temp.Skip((page - 1) * rows).Take(rows);
@@ -50,7 +50,7 @@ namespace Dao.Implement
         public IList<object[]> LoadCurrentHostFaultStatistics(int hotelID,IList<int> groupIDs,int type)
         {
             // The group IDs and hotel ID are formatted straight into the SQL text. An empty
-            // groupIDs list produces "IN()", which SQL Server will not parse.
+            // groupIDs list, or a type with no statistic, finds no rooms.
             string strSql="";
             switch(type)
             {
@@ -70,7 +70,10 @@ namespace Dao.Implement
                 case 4:
                 break;
             }
-            
+            if (strSql == "" || groupIDs.Count == 0)
+            {
+                return new List<object[]>();
+            }
             return this.Session.CreateSQLQuery(strSql).List<object[]>();
         }
 

@@ -29,7 +29,7 @@ namespace Dao.Implement
                     case 1:
                         //指定酒店人员
                         re = from r in LoadAll()
-                             where r.HotelID == hotelID && (r.Group.ID == groupId || r.Group.Parent != null && r.Group.Parent.ID == groupId)
+                             where r.HotelID == hotelID && r.IsDeleted != true && (r.Group.ID == groupId || r.Group.Parent != null && r.Group.Parent.ID == groupId)
                              select r;
                         break;
                 }
