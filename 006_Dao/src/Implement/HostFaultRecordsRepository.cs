@@ -74,8 +74,9 @@ namespace Dao.Implement
             IDbDataAdapter adapter = new SqlDataAdapter(dbCmd as SqlCommand);
             DataSet dataSet = new DataSet();
             adapter.Fill(dataSet);
-            // Total is the row count of the returned table, not the @total output parameter.
-            total = dataSet.Tables[0].Rows.Count;
+            // Total is the @total output parameter, read after Fill; a missing or null one counts as 0.
+            var result = dbCmd.Parameters["@total"] as IDbDataParameter;
+            total = result == null || result.Value == null || result.Value == DBNull.Value ? 0 : Convert.ToInt64(result.Value);
             return dataSet.Tables[0];
         }
 

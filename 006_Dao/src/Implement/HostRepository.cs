@@ -266,7 +266,8 @@ namespace Dao.Implement
                 room.PeripheralLowPowerCount = Convert.ToInt16(dr["PeripheralLowPowerCount"]);
                 rooms.Add(room);
             }
-            total = rooms.Count;
+            p = cmd.Parameters["@total"];
+            total = p == null || p.Value == null || p.Value == DBNull.Value ? 0 : Convert.ToInt64(p.Value);
             return rooms;
         }
 

@@ -60,7 +60,7 @@ namespace Dao.Implement
                 RoomType entity = HibernateTemplate.Get<RoomType>(id);
                 if (entity == null)
                 {
-                    return;
+                    continue;
                 }
                 entity.IsDeleted = true;
                 entity.Last_Modified_Time =DateTime.Now;
