@@ -114,12 +114,19 @@ namespace RCUHost.Implement
                         CSRedisCacheHelper.Publish("udp_package_consumer", task_tag);
                         foreach (var d in data_array)
                         {
-                            var msgid = d.Item1;
-                            var mset = d.Item2[1];
-                            var model = JsonConvert.DeserializeObject<GaiXie>(mset);
-                            redis.XAck(UDPAllDataKey, group, msgid);
-                            redis.XDel(UDPAllDataKey, msgid);
-                            ProcessData(model);
+                            try
+                            {
+                                var msgid = d.Item1;
+                                var mset = d.Item2[1];
+                                var model = JsonConvert.DeserializeObject<GaiXie>(mset);
+                                redis.XAck(UDPAllDataKey, group, msgid);
+                                redis.XDel(UDPAllDataKey, msgid);
+                                ProcessData(model);
+                            }
+                            catch (Exception ex)
+                            {
+                                logger.Error("处理UDP数据出错：" + d.Item1, ex);
+                            }
                         }
 
                     }
