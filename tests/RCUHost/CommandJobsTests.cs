@@ -381,18 +381,23 @@ namespace Tests
             {
                 var scene = new RoomTypeScene { RoomType = rcu.Host.RoomType, Type = SceneType.组控, GroupAddress = "1.2.3" };
                 HostTimingControlHelper.RoomTypeSceneRepository.Save(scene);
+                // The row before it fails (its scene is gone), and the pass goes on to this one.
+                var gone = new HostTimingControl { ExecTime = DateTime.Now };
+                HostTimingControlHelper.HostTimingControlRepository.Save(gone);
                 var timing = new HostTimingControl { ExecTime = DateTime.Now };
                 HostTimingControlHelper.HostTimingControlRepository.Save(timing);
                 using (var session = R<HostRepository>().SessionFactory.OpenSession())
                 {
-                    session.CreateSQLQuery("UPDATE tb_HostTimingControl SET TimingType=1, Timing=?, HostIDs=?, RoomTypeSceneID=?, RoomStatusID=0, RoomCardTypeID=-1 WHERE ID=?")
-                        .SetString(0, DateTime.Now.ToString("HH:mm")).SetString(1, rcu.Host.ID.ToString()).SetInt32(2, scene.ID).SetInt32(3, timing.ID).ExecuteUpdate();
+                    foreach (var t in new[] { gone, timing })
+                        session.CreateSQLQuery("UPDATE tb_HostTimingControl SET TimingType=1, Timing=?, HostIDs=?, RoomTypeSceneID=?, RoomStatusID=0, RoomCardTypeID=-1 WHERE ID=?")
+                            .SetString(0, DateTime.Now.ToString("HH:mm")).SetString(1, rcu.Host.ID.ToString()).SetInt32(2, t == gone ? 0 : scene.ID).SetInt32(3, t.ID).ExecuteUpdate();
                 }
 
                 HostTimingControlHelper.HostTimingControl(Receiver<DeviceControlReceiver>());
                 Assert.Equal(new byte[] { 1, 0, 1, 2, 3, 1, 0 }, Body(rcu.Next(), CommandType.DeviceControl));
                 Eventually(() => HostTimingControlHelper.HostTimingControlRepository.Get(timing.ID).ExecStatus);
                 HostTimingControlHelper.HostTimingControlRepository.Delete(timing.ID);
+                HostTimingControlHelper.HostTimingControlRepository.Delete(gone.ID);
             }
         }
 

@@ -13,6 +13,7 @@ namespace RCUHost.TimingHelper
 {
     public sealed class HostTimingControlHelper
     {
+        private static log4net.ILog logger = log4net.LogManager.GetLogger(typeof(HostTimingControlHelper));
         /// <summary>
         /// 设备控制
         /// </summary>
@@ -58,39 +59,47 @@ namespace RCUHost.TimingHelper
                 {
                     foreach (var row in dt.Rows.Cast<DataRow>())
                     {
-                        DateTime now = DateTime.Now;
-                        switch ((HostTimingControlTimingType)Convert.ToInt16(row["TimingType"]))
+                        try
                         {
-                            case HostTimingControlTimingType.每天:
-                                ExecHostTiming(row, now);
-                                break;
-                            case HostTimingControlTimingType.每周重复:
-                                // Weekly days are compared with DayOfWeek as a number, where
-                                // Sunday is 0 and Saturday is 6. The break makes a row run at most
-                                // once per pass, even if a day is listed twice.
-                                string[] startDayList = row["TimingDay"].ToString().Split(',');
-                                foreach (string startDay in startDayList)
-                                {
-                                    if (Convert.ToInt16(startDay) == Convert.ToInt16(now.DayOfWeek))
+                            DateTime now = DateTime.Now;
+                            switch ((HostTimingControlTimingType)Convert.ToInt16(row["TimingType"]))
+                            {
+                                case HostTimingControlTimingType.每天:
+                                    ExecHostTiming(row, now);
+                                    break;
+                                case HostTimingControlTimingType.每周重复:
+                                    // Weekly days are compared with DayOfWeek as a number, where
+                                    // Sunday is 0 and Saturday is 6. The break makes a row run at most
+                                    // once per pass, even if a day is listed twice.
+                                    string[] startDayList = row["TimingDay"].ToString().Split(',');
+                                    foreach (string startDay in startDayList)
                                     {
-                                        ExecHostTiming(row, now);
-                                        break;
+                                        if (Convert.ToInt16(startDay) == Convert.ToInt16(now.DayOfWeek))
+                                        {
+                                            ExecHostTiming(row, now);
+                                            break;
+                                        }
                                     }
-                                }
-                                break;
-                            case HostTimingControlTimingType.每月重复:
-                                string[] startDay2List = row["TimingDay"].ToString().Split(',');
-                                foreach (string startDay in startDay2List)
-                                {
-                                    // Monthly days are matched against the day of the month, so a
-                                    // value like 31 never fires in shorter months.
-                                    if (Convert.ToInt16(startDay) == now.Day)
+                                    break;
+                                case HostTimingControlTimingType.每月重复:
+                                    string[] startDay2List = row["TimingDay"].ToString().Split(',');
+                                    foreach (string startDay in startDay2List)
                                     {
-                                        ExecHostTiming(row, now);
-                                        break;
+                                        // Monthly days are matched against the day of the month, so a
+                                        // value like 31 never fires in shorter months.
+                                        if (Convert.ToInt16(startDay) == now.Day)
+                                        {
+                                            ExecHostTiming(row, now);
+                                            break;
+                                        }
                                     }
-                                }
-                                break;
+                                    break;
+                            }
+                        }
+                        catch (Exception ex)
+                        {
+                            // A row that fails is logged, and the pass goes on with the next row.
+                            logger.Error("主机定时任务(" + row["ID"] + ")执行出错", ex);
                         }
                     }
                 }
