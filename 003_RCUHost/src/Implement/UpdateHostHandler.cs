@@ -28,7 +28,7 @@ namespace RCUHost.Implement
         /// </summary>
         private const int BLOCK_SIZE = 512;//块大小
         /// <summary>
-        /// 放置正在升级的主机列表
+        /// 放置正在升级的主机列表. Reply tasks run on pool threads, so every use of it locks it.
         /// </summary>
         private IList<UpdateHostWorker> updateHostList = new List<UpdateHostWorker>();
 
@@ -93,7 +93,8 @@ namespace RCUHost.Implement
 
             // Drops the workers of any earlier batch. Replies from those hosts then find no worker
             // and are ignored by Process.
-            updateHostList.Clear();
+            lock (updateHostList)
+                updateHostList.Clear();
             foreach (var host in hosts)
             {
                 // The name sent starts at the first '/' in fileHref. Without a '/', IndexOf
@@ -101,7 +102,8 @@ namespace RCUHost.Implement
                 SendUpdateRequest(host, fileMd5, blockNum, (byte)fileType, fileHref.Substring(fileHref.IndexOf("/")));
                 // The worker must be registered for Process to match this host's replies by host
                 // number.
-                updateHostList.Add(new UpdateHostWorker(host, hostUpdate, MessageIP, fileHref, path));
+                lock (updateHostList)
+                    updateHostList.Add(new UpdateHostWorker(host, hostUpdate, MessageIP, fileHref, path));
                 // Without an update package, progress is kept only on the host record and no
                 // HostUpdateStatus row is written.
                 if (hostUpdate == null)
@@ -150,7 +152,9 @@ namespace RCUHost.Implement
                     Tuple<ReceiverContext, UpdateHostPacketReply?> context1 = State as Tuple<ReceiverContext, UpdateHostPacketReply?>;
                     ReceiverContext q_context = context1.Item1;
                     UpdateHostPacketReply? update_data = context1.Item2;
-                    UpdateHostWorker worker = updateHostList.FirstOrDefault(r => r.Host.HostNumber == q_context.SystemHeader.Value.HostNumber.ToString());
+                    UpdateHostWorker worker;
+                    lock (updateHostList)
+                        worker = updateHostList.FirstOrDefault(r => r.Host.HostNumber == q_context.SystemHeader.Value.HostNumber.ToString());
                     // Hosts outside the current batch, or already removed after finishing, are
                     // ignored.
                     if (worker == null)
@@ -210,12 +214,14 @@ namespace RCUHost.Implement
                             BarData.Upgrade_status = "升级完成";
                             Reply(q_context);
                             hostUpdateStatus.Status = 1;
-                            updateHostList.Remove(worker);
+                            lock (updateHostList)
+                                updateHostList.Remove(worker);
                             break;
                         default:
                             BarData.Upgrade_status = "升级失败";
                             hostUpdateStatus.Status = 2;
-                            updateHostList.Remove(worker);
+                            lock (updateHostList)
+                                updateHostList.Remove(worker);
                             break;
                     }
                     //記錄更新狀態和更新版本
