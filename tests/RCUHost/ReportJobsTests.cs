@@ -69,6 +69,15 @@ namespace Tests
             return CommonEntity.CacheKey.HostModalStatus_Prefix + "_" + hostId + "_" + address;
         }
 
+        /// <summary>The host's cached loop state, polled for up to 10 s until it reads so.</summary>
+        static CommonEntity.HostModal_Cache Cached(int hostId, string address, Func<CommonEntity.HostModal_Cache, bool> until)
+        {
+            CommonEntity.HostModal_Cache c = null;
+            for (int i = 0; i < 100 && (c == null || !until(c)); i++, Thread.Sleep(100))
+                c = CSRedisCacheHelper.Get_Partition<CommonEntity.HostModal_Cache>(CacheKey(hostId, address), 2);
+            return c;
+        }
+
         static byte[] Dev(string address, ushort status)
         {
             return DeviceAddress.Parse(address).GetBytes().Concat(BitConverter.GetBytes(status)).ToArray();
@@ -143,6 +152,21 @@ namespace Tests
         }
 
         [Fact]
+        public void TurningALoopOffAddsItsMinutesInUse()
+        {
+            Forget(1071, "001001001");
+            Send(1, Frame(CommandType.RoomStatus, 0x8103, Host(1), Report(new[] { Dev("001001001", 1) })));
+            var on = Cached(1071, "001001001", c => c.Status == 1 && c.UpdateTime != null);
+            // Turned on 30 minutes ago.
+            on.UpdateTime = DateTime.Now.AddMinutes(-30);
+            CSRedisCacheHelper.Set_Partition(CacheKey(1071, "001001001"), on, 2);
+
+            Send(1, Frame(CommandType.RoomStatus, 0x8104, Host(1), Report(new[] { Dev("001001001", 2) })));
+
+            Assert.Equal(30, Cached(1071, "001001001", c => c.Status == 2).Time);
+        }
+
+        [Fact]
         public void CheckOutAfterCheckInUnbindsTheCardAndSavesTheClosedDoor()
         {
             Db("UPDATE tb_Hosts SET RoomCardID=NULL, DoorLockStatus=0 WHERE ID=1072");
@@ -169,6 +193,20 @@ namespace Tests
             Assert.Equal("100", Db("SELECT Brightness FROM tb_HostModal WHERE HostID=1073 AND RoomTypeModalID=10082", "100"));
             Assert.Contains("\"roomnum\":\"7003\"", sos());
             Assert.NotNull(http.WaitFor(r => r.Path == "/status7" && r.Body.Contains("001001001") && r.Body.Contains("7003")));
+        }
+
+        [Fact]
+        public void NewAirConReportSavesItsModeAndFanSpeed()
+        {
+            Db("DELETE FROM tb_HostModal WHERE RoomTypeModalID=10083; DELETE FROM tb_RoomTypeModal WHERE ID=10083;" +
+                "INSERT INTO tb_RoomTypeModal (ID, RoomTypeID, ModalAddress, Name, Type, ActiveIndicator, Abnormal) VALUES (10083, 1008, '007001001', '空调', 2, 0, 0);" +
+                "INSERT INTO tb_HostModal (HostID, RoomTypeModalID) VALUES (1073, 10083)");
+            Forget(1073, "007001001");
+
+            // Off, mode 1 (bits 13-14), fan speed 3 (bits 11-12), set and current 26.
+            Send(1, Frame(CommandType.NewRoomStatus, 0x8302, Host(3), Report(new[] { Dev("007001001", 0x3B5A) })));
+
+            Assert.Equal("1 3 26", Db("SELECT CONCAT_WS(' ', Mode, FanSpeed, SettingTemp) FROM tb_HostModal WHERE HostID=1073 AND RoomTypeModalID=10083", "1 3 26"));
         }
 
         [Fact]
@@ -202,6 +240,21 @@ namespace Tests
         }
 
         [Fact]
+        public void AWordsReportThatFailsIsLogged()
+        {
+            var log = new log4net.Appender.MemoryAppender { Threshold = log4net.Core.Level.Error };
+            log4net.Config.BasicConfigurator.Configure(log);
+            // Only the device address: the type and the text are missing.
+            Send(5000, Frame(CommandType.WordsReport, 0x8502, Host(5), DeviceAddress.Parse("004000020").GetBytes()));
+
+            Func<log4net.Core.LoggingEvent, bool> logged = e => e.RenderedMessage.Contains("Hotel 1007:7005") && e.ExceptionObject != null;
+            for (int i = 0; i < 100 && !log.GetEvents().Any(logged); i++)
+                Thread.Sleep(100);
+            ((log4net.Repository.Hierarchy.Hierarchy)log4net.LogManager.GetRepository()).Root.RemoveAppender(log);
+            Assert.Contains(log.GetEvents(), e => logged(e));
+        }
+
+        [Fact]
         public void RcuInfoQueryIsAnsweredAndTheReportSavesTheRcuRow()
         {
             Db("DELETE FROM tb_HostsRCU WHERE HostID=1076; UPDATE tb_Hosts SET Model=NULL WHERE ID=1076");
@@ -220,14 +273,14 @@ namespace Tests
                 Encoding.ASCII.GetBytes("V7.6").CopyTo(info, 41);
                 new byte[] { 0xA0, 0, 0, 0, 0x10, 0x76 }.CopyTo(info, 87);
                 BitConverter.GetBytes(1076).CopyTo(info, 97);
-                new byte[] { 1, 2, 3, 4, 16 }.CopyTo(info, 105);
+                new byte[] { 1, 12, 3, 4, 16 }.CopyTo(info, 105);
                 BitConverter.GetBytes(65535).CopyTo(info, 125);
                 Encoding.ASCII.GetBytes("M7").CopyTo(info, 321);
                 var report = Frame(CommandType.RCUInfo, 0x8601, Host(6), info);
                 rcu.Send(report, report.Length, "127.0.0.1", 3339);
             }
 
-            const string row = "192.168.1.76 V7.6 A0-00-00-00-10-76 1.2.3 空房 2100 M7";
+            const string row = "192.168.1.76 V7.6 A0-00-00-00-10-76 1.12.3 空房 2100 M7";
             Assert.Equal(row, Db("SELECT CONCAT_WS(' ', LanIP, Version, MAC, ConfigVersion, RoomStatus, YEAR(ExpireTime), Model) FROM tb_HostsRCU WHERE HostID=1076", row));
             Assert.Equal("M7", Db("SELECT Model FROM tb_Hosts WHERE ID=1076", "M7"));
         }

@@ -801,14 +801,14 @@ namespace RCUHost.Implement
                             break;
                         case DeviceType.AirConditioner:
                             // Bit layout of the report word. Bit 15 is on/off, mode is read from
-                            // bits 12–13, speed from bits 11–12, the valve from bit 10, the
+                            // bits 13–14, speed from bits 11–12, the valve from bit 10, the
                             // setting temperature from bits 5–9 and the current temperature from
-                            // bits 0–4. Example: 0x9B5A decodes as on, mode 1, speed 3, valve 0,
+                            // bits 0–4. Example: 0xBB5A decodes as on, mode 1, speed 3, valve 0,
                             // setting 26, current 26.
                             UInt16 value = device.Value.StatusReceiver;
 
                             int onOff = value >> 15;
-                            int mode = (value >> 12 & 0x03);
+                            int mode = (value >> 13 & 0x03);
                             int speed = (value >> 11 & 0x03);
                             int valve = (value >> 10 & 0x01);
                             int settingTemp = (value >> 5 & 0x1F);

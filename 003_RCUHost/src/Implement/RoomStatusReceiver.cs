@@ -1991,10 +1991,6 @@ namespace RCUHost.Implement
                                 break;
                         }
 
-                        // Every matched device is written back to partition 2, whether or not it
-                        // changed.
-                        Common.CSRedisCacheHelper.Set_Partition<CommonEntity.HostModal_Cache>(hostmodalkey, hostmodal, 2);
-
                         #region 渲染数据Mysql
 
                         // The database row is rebuilt from the cached state, and UpdateTime is set
@@ -2135,6 +2131,10 @@ namespace RCUHost.Implement
                             logger.Error($"数据处理error: {ex.Message}");
                             logger.Error($"{hm.HostID}:{host.SysHotel.Code} {hostmodal.Modal.ModalAddress}");
                         }
+
+                        // Every matched device is written back to partition 2, whether or not it
+                        // changed, with the use time and change time set above.
+                        Common.CSRedisCacheHelper.Set_Partition<CommonEntity.HostModal_Cache>(hostmodalkey, hostmodal, 2);
 
                         #endregion
 

@@ -51,7 +51,7 @@ namespace RCUHost.Implement
                 try
                 {
                     // Decoding, saving and TV forwarding run on a thread-pool task, so Process
-                    // returns without waiting for them.
+                    // returns without waiting for them; a failure there is logged when it ends.
                     Task.Factory.StartNew(callback ?? new Action(() =>
                     {
                         using (MemoryStream ms = new MemoryStream(context.Data, offset, length))
@@ -95,7 +95,8 @@ namespace RCUHost.Implement
                                 }
                             }
                         }
-                    }), System.Threading.CancellationToken.None, TaskCreationOptions.None, TaskScheduler.Default);
+                    }), System.Threading.CancellationToken.None, TaskCreationOptions.None, TaskScheduler.Default)
+                        .ContinueWith(t => logger.Error(String.Format("更新客房({0}:{1})文字服务出错。", host.SysHotel.Name, host.RoomNumber), t.Exception), TaskContinuationOptions.OnlyOnFaulted);
                 }
                 catch (Exception ex)
                 {
