@@ -220,7 +220,7 @@ namespace RCUHost.Implement
                             rcu.HotelCode = hotelcode.ToString();
                             rcu.HostID = hostID;
                             rcu.RoomTypeID = Roomtypeid;
-                            rcu.ConfigVersion = string.Join(".", configverson.Split('.').Take(3));
+                            rcu.ConfigVersion = HostSearchReceiver.NormalizeVersion(configverson, 3);
 
                         #region 设置客户端信息
                         //设置客户端信息
