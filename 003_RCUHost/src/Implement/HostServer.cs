@@ -329,22 +329,8 @@ namespace RCUHost.Implement
                 string idX = Convert.ToInt64(Convert.ToInt16(a11.ToString("000")) + Convert.ToInt16(a12.ToString("000")) * 256).ToString();
 
                 #region 发送的总次数及分拣
-                string totalcount = "UDPPackage_TotalSendPackage";
-                UDPPackageCount sd = null;
-                DataTongJi.TotalCount.TryGetValue(totalcount, out sd);
-                if (sd != null)
-                {
-                    lock (sd) { sd.Count = sd.Count + 1; }
-                    sd.FenLei.AddOrUpdate(idX, 1, (k, v) => v + 1);
-                }
-                else
-                {
-                    UDPPackageCount sd1 = new UDPPackageCount();
-                    sd1.Count = 1;
-                    sd1.FenLei = new ConcurrentDictionary<string, long>();
-                    sd1.FenLei.TryAdd(idX, 1);
-                    DataTongJi.TotalCount.TryAdd(totalcount, sd1);
-                }
+                // Counted as "UDPPackage_TotalSendPackage", by hotel.
+                tools.LanJieData("TotalSendPackage", idX);
                 #endregion
                 udpClient.Send(data, data.Length, endPoint);
             }
@@ -603,24 +589,7 @@ namespace RCUHost.Implement
 
         public static void LanJieData(string Key11, string hotelCode)
         {
-            string totalcount = "UDPPackage_" + Key11.ToString() + "";
-            UDPPackageCount sd = null;
-            DataTongJi.TotalCount.TryGetValue(totalcount, out sd);
-            if (sd != null)
-            {
-                var fq = sd.FenLei;
-                lock (sd) { sd.Count = sd.Count + 1; }
-                fq.AddOrUpdate(hotelCode, 1, (k, v) => v + 1);
-            }
-            else
-            {
-                UDPPackageCount sd1 = new UDPPackageCount();
-                sd1.Count = 1;
-                ConcurrentDictionary<string, long> fq = new ConcurrentDictionary<string, long>();
-                fq.TryAdd(hotelCode, 1);
-                sd1.FenLei = fq;
-                DataTongJi.TotalCount.TryAdd(totalcount, sd1);
-            }
+            tools.LanJieData(Key11, hotelCode);
         }
         public static Status NewStatusParse(Stream stream)
         {
@@ -1246,7 +1215,7 @@ namespace RCUHost.Implement
                         if (sd != null)
                         {
                             var fq = sd.FenLei;
-                            sd.Count = sd.Count + 1;
+                            lock (sd) { sd.Count = sd.Count + 1; }
                             fq.AddOrUpdate(hotelCode, 1, (k, n) => n + 1);
                         }
                         else
